@@ -318,7 +318,7 @@ namespace DeviceIO
         /// whose detail lookup or open fails are left out. hub_infos is replaced by a new array,
         /// which is empty when nothing is found or the device set cannot be obtained.
         /// </summary>
-        public static void EnumUsbHun(ref usb_hub_info[] hub_infos)
+        public static void EnumUsbHub(ref usb_hub_info[] hub_infos)
         {
             List<usb_hub_info> temp = new List<usb_hub_info>();
             Guid guid = new Guid("f18a0e88-c30c-11d0-8815-00a0c906bed8");
@@ -383,7 +383,7 @@ namespace DeviceIO
                                                        DeviceInterfaceDetailDataSize);
                                 Marshal.StructureToPtr(
                                     hubInfo, ptrHubInfo, true);
-                                usb.device_path = DeviceInterfaceDetailData.DevicePath;
+                                usb.devicePath = DeviceInterfaceDetailData.DevicePath;
                                 devicepaths.Add(DeviceInterfaceDetailData.DevicePath);
                                 // hub_id comes from host_count, which rises only when a hub is
                                 // added to temp, so hub_id always equals the hub's index in the
@@ -460,7 +460,7 @@ namespace DeviceIO
             int i = 0;
             for(i = 0;i < hub_infos.Length;i++)
             {
-                IntPtr hHubDevice = CreateFile(hub_infos[i].device_path,
+                IntPtr hHubDevice = CreateFile(hub_infos[i].devicePath,
                                                GENERIC_WRITE, FILE_SHARE_WRITE,
                                                IntPtr.Zero, OPEN_EXISTING, 0, IntPtr.Zero);
                 if (hHubDevice.ToInt32() != INVALID_HANDLE_VALUE)
@@ -515,16 +515,16 @@ namespace DeviceIO
                                 {
                                     usb_dev_info usb = new usb_dev_info();
 
-                                    usb.device_path = "";
-                                    usb.instance_id = "";
+                                    usb.devicePath = "";
+                                    usb.instanceId = "";
                                     // hub_idx indexes hub_infos and equals that hub's hub_id;
                                     // port_idx is the 1-based port number.
-                                    usb.hub_idx = i;
-                                    usb.port_idx = j;
+                                    usb.hubIdx = i;
+                                    usb.portIdx = j;
                                     driver_key_name = (USB_NODE_CONNECTION_DRIVERKEY_NAME)
                                             Marshal.PtrToStructure(ptrDrivey_key,
                                             typeof(USB_NODE_CONNECTION_DRIVERKEY_NAME));
-                                    usb.driver_key = driver_key_name.DriverKeyName;
+                                    usb.driverKey = driver_key_name.DriverKeyName;
                                     temp.Add(usb);
                                 }
                                 Marshal.FreeHGlobal(ptrDrivey_key);
@@ -585,13 +585,13 @@ namespace DeviceIO
                                     // A failed property read leaves driver_key empty, and the
                                     // empty string never matches. If several entries share one
                                     // driver key, each gets the same instance ID.
-                                    if ((temp[i].driver_key == driver_key) && (driver_key != ""))
+                                    if ((temp[i].driverKey == driver_key) && (driver_key != ""))
                                     {
                                         {
                                             int BufferSize = BUFFER_SIZE;
                                             StringBuilder InstanceId = new StringBuilder(BufferSize);
                                             if (SetupDiGetDeviceInstanceId(hwndUSB, ref DeviceInfoData, InstanceId, BufferSize, out RequiredSize))
-                                                usb_devs[i].instance_id = InstanceId.ToString();
+                                                usb_devs[i].instanceId = InstanceId.ToString();
                                         }
                                     }
                                 }
@@ -654,11 +654,11 @@ namespace DeviceIO
 
                                         for(i = 0;i < temp.Count;i++)
                                         {
-                                            if ((temp[i].driver_key == driver_key)&&driver_key != "")
+                                            if ((temp[i].driverKey == driver_key)&&driver_key != "")
                                             {
                                                 // If more than one interface carries the same driver
                                                 // key, the last one enumerated sets device_path.
-                                                usb_devs[i].device_path = DeviceInterfaceDetailData.DevicePath;
+                                                usb_devs[i].devicePath = DeviceInterfaceDetailData.DevicePath;
                                             }
                                         }
                                     }
@@ -733,7 +733,7 @@ namespace DeviceIO
                                 CM_Get_Parent(out parent, DeviceInfoData.DevInst, 0);
                                 IntPtr Buffer2 = Marshal.AllocHGlobal(DeviceInterfaceDetailDataSize);
                                 CM_Get_Device_ID(parent, Buffer2, DeviceInterfaceDetailDataSize, 0);
-                                usb.device_path = Marshal.PtrToStringAuto(Buffer2);
+                                usb.devicePath = Marshal.PtrToStringAuto(Buffer2);
                                 temp.Add(usb);
                                 Marshal.FreeHGlobal(Buffer2);
                         }
