@@ -1,5 +1,4 @@
 using DiskUtil;
-using FlashInformation;
 
 namespace CommonSetting
 {

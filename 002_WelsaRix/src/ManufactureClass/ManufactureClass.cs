@@ -1,11 +1,8 @@
 using System;
 using DiskUtil;
-using FlashInformation;
 using CommonSetting;
 using WelsaRix;
-using ISPHeaderInfo;
 using RentaLix;
-using RWFunc;
 
 namespace ManufactureClass
 {

@@ -7,8 +7,6 @@ using System.Data;
 using System.ComponentModel;
 using System.Resources;
 using System.Media;
-using Filters;
-using MyUSB;
 using System.CodeDom;
 using System.CodeDom.Compiler;
 using System.Runtime.InteropServices.ComTypes;

@@ -3,14 +3,9 @@ using System.Windows.Forms;
 using System.Threading;
 using System.Linq;
 
-using Disk;
-using Filters;
-using Ini;
-using SPIInterface;
 
 using UISetting;
 using CommonSetting;
-using StandardSetting;
 
 namespace MelteRio
 {

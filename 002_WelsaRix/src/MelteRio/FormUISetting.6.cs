@@ -1,4 +1,3 @@
-using BRAVEBEX.Fwup;
 using System;
 using System.Windows.Forms;
 

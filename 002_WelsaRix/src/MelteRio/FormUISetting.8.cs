@@ -1,10 +1,8 @@
-using Filters.Ini;
 using System;
 using System.Drawing;
 using System.Security.Cryptography;
 using System.Windows.Forms;
 using MelteRio;
-using DFControlX;
 using CommonSetting;
 namespace MelteRio
 {

@@ -8,7 +8,7 @@ using System.Diagnostics;
 using System.Runtime.InteropServices;
 using System.IO;
 using System.Globalization;
-using MelteRio.UISetting;
+using UISetting;
 using MelteRio.Language;
 
 namespace MelteRio

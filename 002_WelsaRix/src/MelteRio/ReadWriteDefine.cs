@@ -1,10 +1,7 @@
 using DiskUtil;
-using FlashInformation;
 using CommonSetting;
 using WelsaRix;
-using ISPHeaderInfo;
 using RentaLix;
-using RWFunc;
 
 namespace MelteRio
 {

@@ -1,7 +1,4 @@
 using DiskUtil;
-using RWFunc;
-using FlashInformation;
-using ISPHeaderInfo;
 
 namespace RentaLix
 {

@@ -3,19 +3,9 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Threading;
 using System.ComponentModel;
-using DriveCtrlXL;
-using Filters;
 using DeviceIO;
 using Addon;
-using MP_IF;
-using BinClassInfo;
 using ManufactureClass;
-using DGnewFlowFunction;
-using DGnewFlowHighLevelFlow;
-using DGConstValue;
-using DriveCtrl;
-using Algorithm;
-using UsbAddOn_MP;
 
 namespace WelsaRix
 {

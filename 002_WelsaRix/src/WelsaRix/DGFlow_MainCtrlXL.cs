@@ -5,17 +5,12 @@ using System.Diagnostics;
 using System.Threading;
 
 using DeviceIO;
-using QSFilters.DiskFilter;
-using QSFilters.DvdReaderWriterFilter;
-using QSFilters.CdReaderWriterFilter;
-using QSFilters.CommandLine;
+using static QSFilters.DiskFilter;
 using MelteRio;
 using Addon;
 using DiskUtil;
-using DiskUtil.cOff_Disk;
 using NandFlashDB;
 using ManufactureClass;
-using ArrayTableDB;
 
 namespace WelsaRix
 {

@@ -3,9 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 
-using DGFlow.FSS;
 
-using NandFlashDB.NFPackage;
 
 using LogDGFlow = Addon.LogSystem;
 

@@ -6,11 +6,7 @@ using System.Threading;
 using System.ComponentModel;
 using System.IO;
 using Addon;
-using UI;
-using BBTSortingNF;
-using AlreLia;
 using System.Data;
-using Filters;
 using System.Xml.Serialization;
 
 namespace WelsaRix

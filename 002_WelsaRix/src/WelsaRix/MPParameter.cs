@@ -10,13 +10,7 @@ using Addon;
 using NandFlashDB;
 using DeviceIO;
 using CommonSetting;
-using ARMORV4_API;
-using ARMORV4_ManufactureLib;
-using ARMORV5_ManufactureLib;
-using ARMORV6_ManufactureLib;
 
-using CommandSet.UFD;
-using DGFlow_MainCtrlXL;
 
 using ManufactureClass;
 namespace WelsaRix

@@ -1,5 +1,4 @@
 using System;
-using WelsaRix.Device;
 
 namespace WelsaRix
 {

@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
-using WelsaRix.Device;
 using System.Windows.Forms;
-using MelteRio.TestItem;
 
 namespace WelsaRix
 {

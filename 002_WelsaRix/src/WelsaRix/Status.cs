@@ -1,8 +1,4 @@
-using SortingLog;
-using FormatInfo;
-using RWFunc;
 using RentaLix;
-using FlashInformation;
 
 namespace WelsaRix
 {

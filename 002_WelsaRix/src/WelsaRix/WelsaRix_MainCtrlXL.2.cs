@@ -15,12 +15,8 @@ using MelteRio.Language;
 using NandFlashDB;
 using DeviceIO;
 using ManufactureClass;
-using Lib;
-using Filters;
 using Addon;
 using CommonSetting;
-using DiskManagementAPI;
-using DiskFormatAPI;
 
 namespace WelsaRix
 {

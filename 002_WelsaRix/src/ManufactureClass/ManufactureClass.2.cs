@@ -1,0 +1,6 @@
+namespace ManufactureClass
+{
+    public partial class ManufactureClass
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace MelteRio.Language
+{
+    public static class LanguageChange
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace UISetting
+{
+    public static partial class ManufactureOption
+    {
+    }
+}

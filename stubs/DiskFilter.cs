@@ -1,0 +1,6 @@
+namespace QSFilters
+{
+    public partial class DiskFilter
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace DeviceIO
+{
+    public partial class GalnotoIO
+    {
+    }
+}
