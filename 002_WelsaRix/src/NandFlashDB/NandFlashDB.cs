@@ -309,6 +309,11 @@ namespace NandFlashDB
             set { gNfCfgDB[idx] = value; }
         }
 
+        public NandFlashCfg GetNFInfo(int idx)
+        {
+            return gNfCfgDB[idx];
+        }
+
         /// <summary>
         /// nand_id must hold at least 6 bytes, because all six are formatted before any lookup. The
         /// return value is the database index, or -1 when the chip is unknown.

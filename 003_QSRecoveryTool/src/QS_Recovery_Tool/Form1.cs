@@ -129,10 +129,10 @@ namespace QS_Recovery_Tool
             DeviceIO.usb_dev_info[] usbDevInfo = null;
             DeviceIO.usb_storage_info[] storageInfo = null;
             DeviceIO.usb_port_device_info[] portDeviceInfo = null;
-            USB.EnumUsbHub(out hubInfo);
-            USB.EnumUsbDevice(hubInfo, out usbDevInfo);
-            USB.EnumUsbStorageDevice(out storageInfo);
-            StoragePortMapping.Match(usbDevInfo, storageInfo, out portDeviceInfo); 
+            USB.EnumUsbHub(ref hubInfo);
+            USB.EnumUsbDevice(hubInfo, ref usbDevInfo);
+            USB.EnumUsbStorageDevice(ref storageInfo);
+            StoragePortMapping.Match(usbDevInfo, storageInfo, ref portDeviceInfo); 
             //--- Find Target Devices ---//
             GalnotoIO siIO;
             bool devFounded = false;
@@ -748,10 +748,10 @@ namespace QS_Recovery_Tool
             DeviceIO.usb_dev_info[] usbDevInfo = null;
             DeviceIO.usb_storage_info[] storageInfo = null;
             DeviceIO.usb_port_device_info[] portDeviceInfo = null;
-            USB.EnumUsbHub(out hubInfo);
-            USB.EnumUsbDevice(hubInfo, out usbDevInfo);
-            USB.EnumUsbStorageDevice(out storageInfo);
-            StoragePortMapping.Match(usbDevInfo, storageInfo, out portDeviceInfo); 
+            USB.EnumUsbHub(ref hubInfo);
+            USB.EnumUsbDevice(hubInfo, ref usbDevInfo);
+            USB.EnumUsbStorageDevice(ref storageInfo);
+            StoragePortMapping.Match(usbDevInfo, storageInfo, ref portDeviceInfo); 
             //--- Find Target Devices ---//
             GalnotoIO siIO;
             bool devFounded = false;
