@@ -97,6 +97,14 @@ namespace ISPheader
 
         #region Funcion
 
+        /// <summary>
+        /// Only for the block lists (GetISPHeaderBlockList): no pages to place.
+        /// </summary>
+        public SetISPHeaderAddr(NandFlashDB.NandFlashCfg NFCFG)
+            : this(NFCFG, 1, 0, 0, 0, 0, 0)
+        {
+        }
+
         public SetISPHeaderAddr(NandFlashDB.NandFlashCfg NFCFG,
                                 int ISPHeaderPageNumb,
                                 int CommonCodePageNumb,
@@ -144,11 +152,11 @@ namespace ISPheader
             // Any part that isn't TLC is handled as MLC.
             if (WelsaRix.NFInfo.isTLCTypeNF(this.NFCFG))
             {
-                NFType = (byte)Define.NFType.TLC;
+                NFType = (byte)NFTYPE.TLC;
             }
             else
             {
-                NFType = (byte)Define.NFType.MLC;
+                NFType = (byte)NFTYPE.MLC;
             }
         }
 
@@ -632,7 +640,7 @@ namespace ISPheader
             int[] PageAddr = { 0x000, 0x100, 0x200, 0x3000, 0x4000 };
             int[] PlaneAddr = { 0x00, 0x40, 0x80 };
 
-            if (icVer == UISetting.CommonSetting.ICVersionSetting.IC_VERSION_NUMBER_GALNOTO_AA001G_REAL_CHIP)
+            if (icVer == CommonSetting.ICVersionSetting.IC_VERSION_NUMBER_GALNOTO_AA001G_REAL_CHIP)
             {
                 BankAddr = new int[] { 0x000000, 0x010000, 0x020000, 0x040000, 0x080000 };
                 PageAddr = new int[] { 0x000, 0x100, 0x3A00, 0x3F00, 0x6400, 0x8E00, 0xC500, 0xDB00 };
@@ -658,7 +666,7 @@ namespace ISPheader
                     // For TLC, addresses with bit 8 set are skipped; for example, 0x010100 is
                     // skipped and 0x010000 kept.
                     if (TempBlockidx >= BlkStatus.Length ||
-                        (NFType == (int)Define.NFType.TLC && (_PageAddr >> 8) % 2 != 0))
+                        (NFType == (int)NFTYPE.TLC && (_PageAddr >> 8) % 2 != 0))
                         continue;
 
                     for (int iPlane = 0; iPlane < PlaneAddr.Length; iPlane++)
@@ -936,7 +944,7 @@ namespace ISPheader
             int[] BankAddr = { 0x000000, 0x010000, 0x020000 };
             int[] PageAddr = { 0x000, 0x100, 0x200, 0x3000, 0x4000 };
 
-            if (icVer == UISetting.CommonSetting.ICVersionSetting.IC_VERSION_NUMBER_GALNOTO_AA001G_REAL_CHIP)
+            if (icVer == CommonSetting.ICVersionSetting.IC_VERSION_NUMBER_GALNOTO_AA001G_REAL_CHIP)
             {
                 BankAddr = new int[] { 0x000000, 0x010000, 0x020000, 0x040000, 0x080000 };
                 PageAddr = new int[] { 0x000, 0x100, 0x3A00, 0x3F00, 0x6400, 0x8E00, 0xC500, 0xDB00 };
@@ -945,7 +953,7 @@ namespace ISPheader
             for (int iBank = 0; iBank < BankAddr.Length; iBank++)
                 for (int iPage = 0; iPage < PageAddr.Length; iPage++)
                 {
-                    if (NFType == (int)Define.NFType.TLC && (PageAddr[iPage] & 0x100) != 0) continue;
+                    if (NFType == (int)NFTYPE.TLC && (PageAddr[iPage] & 0x100) != 0) continue;
 
                     BlkIdx = (BankAddr[iBank] + PageAddr[iPage]) >> RAShift;
 
@@ -1195,7 +1203,7 @@ namespace ISPheader
             bool IfCheckedOK = false;
             int ThresHold;
 
-            if (NFType == (int)Define.NFType.MLC)
+            if (NFType == (int)NFTYPE.MLC)
             {
                 ThresHold = 24;
             }
@@ -1306,7 +1314,7 @@ namespace ISPheader
         private int GetBitErrThreshold()
         {
             int ThresHold = 0;
-            if (NFType == (int)Define.NFType.MLC)
+            if (NFType == (int)NFTYPE.MLC)
             {
                 ThresHold = 32;
             }
@@ -1379,7 +1387,7 @@ namespace ISPheader
             // sortingResultBadColumnCtrlCode[0] and [2] decide whether blocks of one parity are
             // dropped. chipType, set from BlockType, marks a parity kept regardless. Even blocks
             // go with index 0, odd blocks with index 1.
-            if (this.NFType == (int)Define.NFType.MLC && this.NFCFG.operationFlag != Define.NFOperationFlag.SLC_ONLY)
+            if (this.NFType == (int)NFTYPE.MLC && this.NFCFG.operationFlag != Define.NFOperationFlag.SLC_ONLY)
             {
                 #region MLC : Forcibly saving a SLC block on the front of the region.
 
@@ -1435,7 +1443,7 @@ namespace ISPheader
                     // than two.
                     if (eX0Block.Count > eX1Block.Count && eX0Block.Count > 2)
                     {
-                        for (int i = 0; i < minimum.Count; i++)
+                        for (int i = minimum.Count - 1; i >= 0; i--)
                         {
                             if (minimum[i] % 2 == 0 && !chipType[1])
                                 minimum.RemoveAt(i);
@@ -1444,7 +1452,7 @@ namespace ISPheader
 
                     if (eX1Block.Count > eX0Block.Count && eX1Block.Count > 2)
                     {
-                        for (int i = 0; i < minimum.Count; i++)
+                        for (int i = minimum.Count - 1; i >= 0; i--)
                         {
                             if (minimum[i] % 2 == 1 && !chipType[0])
                                 minimum.RemoveAt(i);
@@ -1521,7 +1529,7 @@ namespace ISPheader
                 int oriCount = minimum2.Count;
 
                 bool[] chkTyp = { false, false };
-                if (this.NFType == (int)Define.NFType.MLC && this.NFCFG.operationFlag == Define.NFOperationFlag.SLC_ONLY)
+                if (this.NFType == (int)NFTYPE.MLC && this.NFCFG.operationFlag == Define.NFOperationFlag.SLC_ONLY)
                 {
                     #region MLC : Forcibly saving a SLC block on the front of the region for SLC Only.
                     switch (this.BlockType)

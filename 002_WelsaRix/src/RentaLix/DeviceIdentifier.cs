@@ -582,8 +582,7 @@ namespace RentaLix
 
             IdentStatus.IdentFinished = true;
             // With e.Cancel set on the trimming cancel path, BackgroundWorker reports Cancelled
-            // and reading e.Result in the completed handler throws; the other abort paths leave
-            // e.Cancel false.
+            // and the completed handler reports Abort; the other abort paths leave e.Cancel false.
             e.Result = IdentStatus;
         }
 
@@ -1323,8 +1322,18 @@ namespace RentaLix
 
         private void bwDeviceIdentifier_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            // On a cancelled run e.Result cannot be read, so this cast only works when DoWork
-            // finished without setting e.Cancel.
+            // e.Result cannot be read on a cancelled or failed run: the port then reports Abort
+            // or IOFail.
+            if (e.Cancelled || e.Error != null)
+            {
+                DeviceIdentifierStatus IdentStatus = new DeviceIdentifierStatus();
+                IdentStatus.IdentFinished = true;
+                IdentStatus.IdentResult = e.Cancelled ? IdentificationResult.Abort : IdentificationResult.IOFail;
+                IdentStatus.DiskBinLevel = -1;
+                IdentStatus.DeviceInfo = devInfo;
+                cbfDeviceIdentifier(IdentStatus);
+                return;
+            }
             cbfDeviceIdentifier((DeviceIdentifierStatus)e.Result);
         }
 

@@ -282,7 +282,7 @@ namespace RentaLix
                     {
                         // A new handle is opened for each attempt, and it is always closed before
                         // the result is checked.
-                        SitronixIO sio = new SitronixIO(-1, -1);
+                        GalnotoIO sio = new GalnotoIO(-1, -1);
                         ret = sio.OpenDevice(init_info[i].storage_device_path);
 
                         if (ret)

@@ -42,7 +42,20 @@ namespace WelsaRix
         SECTOR_MODE             = 0x03,
         BLOCK_MODE_SLC          = 0x14,
         PAGE_MODE_SLC           = 0x15,
-        SECTOR_MODE_SLC         = 0x16
+        SECTOR_MODE_SLC         = 0x16,
+
+        // Bits of the ink mode byte (InkDieExtPages.nfInkMode, vendor info byte 30)
+        SORTING_BLK_IDX_TYPE_MASK   = 0x0F,     // block type of the remapping (BH3_TYPE*)
+        BH3_TYPE0                   = 0x00,     // random bad blocks: every block
+        BH3_TYPE_ODD_BLOCK          = 0x01,     // odd blocks bad: 0, 2, 4...
+        BH3_TYPE_EVEN_BLOCK         = 0x02,     // even blocks bad: 1, 3, 5...
+        BH3_TYPE3                   = 0x03,     // (0, 4, 8...) and odd blocks bad: 2, 6, A...
+        BH3_TYPE4                   = 0x04,     // (3, 7, B...) and even blocks bad: 1, 5, 9...
+        BH3_TYPE5                   = 0x05,     // (2, 6, A...) and odd blocks bad: 0, 4, 8...
+        BH3_TYPE6                   = 0x06,     // (1, 5, 9...) and even blocks bad: 3, 7, B...
+        USE_SLC_PAGE                = 0x10,     // the die is used in SLC mode
+        TLC_SLC_MERGE               = 0x20,
+        USE_PAGE_LOW_2512_DEL       = 0x40,     // the page list holds the kept pages, not the deleted ones
     }
 
     /// <summary>
