@@ -210,8 +210,8 @@ namespace WelsaRix
                 // Max capacity is stored in units of 1000 MB and cast to byte. For example, 7800
                 // MB gives 7.
                 mpParameter[domainIdx].manufactureClass.SetTable_MaxCapacity((byte)(mpParameter[domainIdx].GetFTLCapacity() / 1000));
-                mpParameter[domainIdx].manufactureClass.SetMTableNFTypeUsage(nfMode);
-                mpParameter[domainIdx].manufactureClass.SetMTableNFModeUsage(nfMode);
+                mpParameter[domainIdx].SetMTableNFTypeUsage(nfMode);
+                mpParameter[domainIdx].SetMTableNFModeUsage(nfMode);
             }
 
             //Compute each domain capacity using in user disk 

@@ -57,7 +57,7 @@ namespace WelsaRix
             if (!MPParameters[logicalCEIdx].Build_InitialFWInkMode(ref MPParameters[logicalCEIdx].ftlNFBlkPageCfg.blkStatusRemapping, slcBlkStatusBeforeBuild))
             {
                 LogSystem.WriteLogFile(portMappingIdx, "[ERR] [BAD_BLK_OVER_TH]");
-                errCode = UIErrDef.ERR_BAD_BLK_OVER_TH;
+                errCode = CommonSetting.ERRCode.BAD_BLK_OVER_TH;
                 RestoreSLCBlkStatus(slcBlkStatusBeforeBuild);
                 return false;
             }
@@ -128,7 +128,7 @@ namespace WelsaRix
             if (!MPParameters[logicalCEIdx].AllocateManufactureInfoTableBlk())
             {
                 LogSystem.WriteLogFile(portMappingIdx, "[ERR] [BAD_BLK_OVER_TH] [AllocateManufactureInfoTable]");
-                errCode = UIErrDef.ERR_BAD_BLK_OVER_TH;
+                errCode = CommonSetting.ERRCode.BAD_BLK_OVER_TH;
                 RestoreSLCBlkStatus(slcBlkStatusBeforeBuild);
                 return (false);
             }
@@ -206,7 +206,7 @@ namespace WelsaRix
                         
             if (bgWorker.CancellationPending == true)
             {
-                errCode = UIErrDef.ERR_USER_STOP;
+                errCode = CommonSetting.ERRCode.USER_ABORT;
                 return (false);
             }
 
@@ -254,7 +254,7 @@ namespace WelsaRix
                 #region UI and Time out
                 if (bgWorker.CancellationPending == true)
                 {
-                    errCode = UIErrDef.ERR_USER_STOP;
+                    errCode = CommonSetting.ERRCode.USER_ABORT;
                     return (false);
                 }
 
@@ -265,7 +265,7 @@ namespace WelsaRix
                     if (sortingLastPositionCnt > 30)
                     {
                         LogSystem.WriteLogFile(portMappingIdx, "ERR: NF_OP_TIMEOUT");
-                        errCode = UIErrDef.ERR_NF_OP_TIMEOUT;
+                        errCode = CommonSetting.ERRCode.NF_OP_TIMEOUT;
                         return (false);
                     }
                     else
@@ -288,7 +288,7 @@ namespace WelsaRix
 
                     if (!GalnotoIO.SortingFlow_PollingStatus(out SortingStsCode2, out SortingStsCode3, out SortingStsCode4, out SortingStsCode5, out SortingStsCode6))
                     {
-                        errCode = UIErrDef.ERR_DEVICE_NOT_RESPONSE;
+                        errCode = CommonSetting.ERRCode.DEVICE_NOT_RESPONSE;
                         LogSystem.WriteLogFile(portMappingIdx, "ERR: DEVICE_NOT_RESPONSE");
                         return false;
                     }
@@ -338,7 +338,7 @@ namespace WelsaRix
                             if (!GalnotoIO.SortingFlow_StartMainSorting(SortingResults.sortingNFOpMode))
                             {
                                 LogSystem.WriteLogFile(portMappingIdx, "[ERR] [DEVICE_NOT_RESPONSE]");
-                                errCode = UIErrDef.ERR_DEVICE_NOT_RESPONSE;
+                                errCode = CommonSetting.ERRCode.DEVICE_NOT_RESPONSE;
                                 return (false);
                             }
 
@@ -413,7 +413,7 @@ namespace WelsaRix
                             else
                             {
                                 LogSystem.WriteLogFile(portMappingIdx, "[ERR] [SLC BLK ERR_NF_OP_TIMEOUT]");
-                                errCode = UIErrDef.ERR_NF_OP_TIMEOUT;
+                                errCode = CommonSetting.ERRCode.NF_OP_TIMEOUT;
                                 return (false);
                             }
                             break;
@@ -720,7 +720,7 @@ namespace WelsaRix
             if (!GalnotoIO.SortingFlow_GetPreTestResult(out preTestECUInfo))
             {
                 LogSystem.WriteLogFile(portMappingIdx, "[ERR] [DEVICE_NOT_RESPONSE]");
-                errCode = UIErrDef.ERR_DEVICE_NOT_RESPONSE;
+                errCode = CommonSetting.ERRCode.DEVICE_NOT_RESPONSE;
                 return (false);
             }
 
@@ -817,7 +817,7 @@ namespace WelsaRix
                 {
                     LogSystem.WriteLogFile(portMappingIdx, "[ERR] [SLC BLOCK Gets NO VALID ECU IDX.]");
                     LogSystem.WriteLogFile(portMappingIdx, "[ERR] [BAD_BLK_TOO_MUCH_PRETEST]");
-                    errCode = UIErrDef.ERR_BAD_BLK_OVER_TH;
+                    errCode = CommonSetting.ERRCode.BAD_BLK_OVER_TH;
                     return (false);
                 }
 
@@ -854,7 +854,7 @@ namespace WelsaRix
             }
             catch (Exception ce)
             {
-                errCode = UIErrDef.ERR_DEVICE_NOT_RESPONSE;
+                errCode = CommonSetting.ERRCode.DEVICE_NOT_RESPONSE;
                 LogSystem.WriteLogFile(portMappingIdx, "[ERR] [FATAL] [GetPreTestResult()-A]");
                 return (false);
             }
@@ -896,7 +896,7 @@ namespace WelsaRix
             }
             catch (Exception ce)
             {
-                errCode = UIErrDef.ERR_DEVICE_NOT_RESPONSE;
+                errCode = CommonSetting.ERRCode.DEVICE_NOT_RESPONSE;
                 LogSystem.WriteLogFile(portMappingIdx, "[ERR] [FATAL] [GetPreTestResult()-B]");
                 return (false);
             }
@@ -905,7 +905,7 @@ namespace WelsaRix
             if (!GalnotoIO.SortingFlow_SetECUMap(ecuSwRaw))
             {
                 LogSystem.WriteLogFile(portMappingIdx, "[ERR] [DEVICE_NOT_RESPONSE]");
-                errCode = UIErrDef.ERR_DEVICE_NOT_RESPONSE;
+                errCode = CommonSetting.ERRCode.DEVICE_NOT_RESPONSE;
                 return (false);
             }
 
@@ -965,7 +965,7 @@ namespace WelsaRix
                     else
                     {
                         LogSystem.WriteLogFile(portMappingIdx, "[ERR] [DEVICE_NOT_RESPONSE]");
-                        errCode = UIErrDef.ERR_DEVICE_NOT_RESPONSE;
+                        errCode = CommonSetting.ERRCode.DEVICE_NOT_RESPONSE;
                         return (false);
                     }
                 }
@@ -1100,7 +1100,7 @@ namespace WelsaRix
             if (!GalnotoIO.SortingFlow_GetEraseStatusResult(ref sortingData))
             {
                 LogSystem.WriteLogFile(portMappingIdx, "[ERR] [DEVICE_NOT_RESPONSE] [SortingFlow_GetEraseStatusResult()]");
-                errCode = UIErrDef.ERR_DEVICE_NOT_RESPONSE;
+                errCode = CommonSetting.ERRCode.DEVICE_NOT_RESPONSE;
                 return (false);
             }
 
@@ -1209,7 +1209,7 @@ namespace WelsaRix
             if (!GalnotoIO.SortingFlow_SendSortingBlkIdxTable(sortingData))
             {
                 LogSystem.WriteLogFile(portMappingIdx, "[ERR] [DEVICE_NOT_RESPONSE]");
-                errCode = UIErrDef.ERR_DEVICE_NOT_RESPONSE;
+                errCode = CommonSetting.ERRCode.DEVICE_NOT_RESPONSE;
                 return (false);
             }
             LogSystem.WriteLogFile(portMappingIdx, "[Done ] [SendSortingBlkTableIdx()]");
@@ -1235,7 +1235,7 @@ namespace WelsaRix
             if (!GalnotoIO.SortingFlow_GetReadTestDataResult(ref sortingData))
             {
                 LogSystem.WriteLogFile(portMappingIdx, "[ERR] [DEVICE_NOT_RESPONSE] [SortingFlow_GetReadTestDataResult()]");
-                errCode = UIErrDef.ERR_DEVICE_NOT_RESPONSE;
+                errCode = CommonSetting.ERRCode.DEVICE_NOT_RESPONSE;
                 return (false);
             }
 

@@ -20,7 +20,7 @@ using CommonSetting;
 
 namespace WelsaRix
 {
-    public partial class WelsaRix_MainCtrlXL
+    public partial class DGFlow_MainCtrlXL
     {
         /// <summary>
         /// High level format flow 5.2.X versions and before 5.2.X versions are not compatible. Therefore, HLFAPI needs to make special handle in the flow.
@@ -589,7 +589,7 @@ namespace WelsaRix
 
             // A failed vendor-info read sets errCode and retVal, but execution continues. The CE
             // map is then built from a zeroed buffer, and the NAND config is still sent.
-            if (SitronixIO.ROMFunction_GetDeviceVendorInfo(deviceInfo) == false)
+            if (GalnotoIO.ROMFunction_GetDeviceVendorInfo(deviceInfo) == false)
             {
                 Addon.LogSystem.WriteLogFile(portMappingIdx, "[ERR] [DEVICE_NOT_RESPONSE] [ROMFunction_GetDeviceVendorInfo!!!]");
                 errCode = 12288;
@@ -728,7 +728,7 @@ namespace WelsaRix
             byte[] deviceInfo = new byte[512];
             // The CE map is read here the same way as in MFTFlow_WriteManufactureTable. Both must
             // stay identical, or tables are read from one CE and written to another.
-            if (SitronixIO.ROMFunction_GetDeviceVendorInfo(deviceInfo) == false)
+            if (GalnotoIO.ROMFunction_GetDeviceVendorInfo(deviceInfo) == false)
             {
                 Addon.LogSystem.WriteLogFile(portMappingIdx, "[ERR] [DEVICE_NOT_RESPONSE] [ROMFunction_GetDeviceVendorInfo!!!]");
                 errCode = 12288;
@@ -1046,14 +1046,14 @@ namespace WelsaRix
         }
         public bool OpenDevice()
         {
-            // A new SitronixIO is bound to this port's hub and port IDs every time. CloseDevice
+            // A new GalnotoIO is bound to this port's hub and port IDs every time. CloseDevice
             // uses whichever instance was opened last.
-            this.SitronixIO = new SitronixIO(this.USBPortInfo.deviceHubId, this.USBPortInfo.devicePortId);
-            return this.SitronixIO.OpenDevice(this.USBPortInfo.storagePath);
+            this.GalnotoIO = new DeviceIO.GalnotoIO(this.USBPortInfo.deviceHubId, this.USBPortInfo.devicePortId);
+            return this.GalnotoIO.OpenDevice(this.USBPortInfo.storagePath);
         }
         public bool CloseDevice()
         {
-            return this.SitronixIO.CloseDevice();
+            return this.GalnotoIO.CloseDevice();
         }
 
         protected List<MPParameter> MPParameters = new List<MPParameter>();

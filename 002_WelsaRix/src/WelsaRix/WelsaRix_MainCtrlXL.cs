@@ -12,7 +12,7 @@ using MelteRio;
 
 namespace WelsaRix
 {
-    public partial class WelsaRix_MainCtrlXL
+    public partial class DGFlow_MainCtrlXL
     {
         /*--------------------------------------------*\
          * Format Flow
