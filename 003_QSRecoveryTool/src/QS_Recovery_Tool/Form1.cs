@@ -107,10 +107,10 @@ namespace QS_Recovery_Tool
             System.IO.File.WriteAllBytes(@".\DLL\driver\x86\diskfilter.sys", global::QS_Recovery_Tool.Properties.Resources.diskfilter_x86);
             // CreateNFDB must run before BulidDataBase, which reads the files it writes.
             // CreateNFDB writes to .\Nf under the current directory, while BulidDataBase reads
-            // StartupPath\nf. They are the same folder only when those two directories match.
+            // StartupPath\Nf. They are the same folder only when those two directories match.
             CreateNFDB();
             NFCfgDB = new NandFlashDB.NandFlashCfgManager();
-            NFCfgDB.BulidDataBase(Application.StartupPath + "\\nf");
+            NFCfgDB.BulidDataBase(Application.StartupPath + "\\Nf");
             // Fills ufdDevInfo and the combo box so a drive can be picked before Start Recovery.
             ScanDev();
 
@@ -716,10 +716,10 @@ namespace QS_Recovery_Tool
         {
             System.IO.DirectoryInfo path = new System.IO.DirectoryInfo(@".\DLL");
             Process proc = Process.GetCurrentProcess();
-            if (System.IO.Directory.Exists(@".\NF")) {
+            if (System.IO.Directory.Exists(@".\Nf")) {
                 try
                 {
-                    System.IO.Directory.Delete(@".\NF",true);
+                    System.IO.Directory.Delete(@".\Nf",true);
                 }
                 catch
                 {
