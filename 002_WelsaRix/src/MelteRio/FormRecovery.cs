@@ -1039,7 +1039,7 @@ namespace MelteRio
                 DeviceIO.usb_dev_info[] tusb_dev_info = null;
 
                 DeviceIO.USB.EnumUsbHub(ref tusb_hub_info);
-                DeviceIO.USB.EnumHubDevice(tusb_hub_info, ref tusb_dev_info);
+                DeviceIO.USB.EnumUsbDevice(tusb_hub_info, ref tusb_dev_info);
 
                 for (int i = 0; i < MAX_NUM_PORT; i++)
                 {

@@ -368,7 +368,9 @@ namespace MelteRio
                 BinNumberLabel[i] = new Label();
                 BinNumberLabel[i].Name = "lbBinNumber" + i;
                 BinNumberLabel[i].AutoSize = false;
-                BinNumberLabel[i].Size = new Size(40, 16);
+                // 18 px high: a 10 pt line needs 17 px with the fonts Mono uses, and a line that
+                // does not fit is not drawn at all.
+                BinNumberLabel[i].Size = new Size(40, 18);
                 BinNumberLabel[i].TextAlign = ContentAlignment.MiddleLeft;
                 BinNumberLabel[i].Font = new Font(BinNumberLabel[i].Font.FontFamily, 10, FontStyle.Regular);
                 BinNumberLabel[i].Text = Convert.ToString(0);
@@ -382,7 +384,7 @@ namespace MelteRio
                 LabelTitle[i] = new Label();
                 LabelTitle[i].Name = "lbTitle" + i;
                 LabelTitle[i].AutoSize = false;
-                LabelTitle[i].Size = new Size(65, 16);
+                LabelTitle[i].Size = new Size(65, 18);
                 LabelTitle[i].Font = new Font(LabelTitle[i].Font.FontFamily, 10, FontStyle.Regular);
                 if (i == LabelTitle.Length - 1) LabelTitle[i].Text = "Others --- ";
                 else LabelTitle[i].Text = "Bin" + i.ToString() + " --- ";
@@ -413,7 +415,8 @@ namespace MelteRio
                 Label ii = new Label();
                 ii.Name = "TimeLabel" + i;
                 ii.AutoSize = false;
-                ii.Size = new Size(70, 16);
+                // 18 px high, as the statistics labels
+                ii.Size = new Size(70, 18);
                 ii.Font = new Font(ii.Font.FontFamily, 10, FontStyle.Regular);
                 ii.Text = "";
                 // false means the slot's elapsed time is not shown. StartMP sets it to true and
@@ -810,7 +813,7 @@ namespace MelteRio
                 DeviceIO.usb_hub_info[] hubInfoList = null;
                 DeviceIO.usb_dev_info[] usbInfoList = null;
                 DeviceIO.USB.EnumUsbHub(ref hubInfoList);
-                DeviceIO.USB.EnumHubDevice(hubInfoList, ref usbInfoList);
+                DeviceIO.USB.EnumUsbDevice(hubInfoList, ref usbInfoList);
 
                 // Set Assignment 
                 for (int idx = 0; idx < MAX_NUM_PORT; idx++)
