@@ -25,6 +25,7 @@ namespace DeviceIO
 
         private byte[] nfConfig;
         private byte[] mpInfo;
+        private bool fwLoaded;
         private byte lastNFStatus;
         private byte sortingMode;
         private int pollCnt;
@@ -219,21 +220,21 @@ namespace DeviceIO
 
         public bool MP_LoadISPHeader() { return Alive(); }
 
-        /// <summary>[0..1] = 01 01 when an ISP header is in the flash.</summary>
+        /// <summary>Loads the FW's ISP header from the flash: [0..1] = 01 01 when one is there.</summary>
         public bool JumpToISPFlow_LoadIspHeader(byte[] ret)
         {
             if (!Alive()) return false;
             bool found = FindISPHeader() != null;
             ret[0] = ret[1] = (byte)(found ? 1 : 0);
+            fwLoaded = found;
             return true;
         }
 
-        /// <summary>[0..2] = 01 01 01 when an ISP header (and so its code) is in the flash.</summary>
+        /// <summary>Loads the FW's code from the flash: [0..2] = 01 01 01 after its header loaded.</summary>
         public bool JumpToISPFlow_LoadIspCode(byte[] ret)
         {
             if (!Alive()) return false;
-            bool found = FindISPHeader() != null;
-            ret[0] = ret[1] = ret[2] = (byte)(found ? 1 : 0);
+            ret[0] = ret[1] = ret[2] = (byte)(fwLoaded ? 1 : 0);
             return true;
         }
 
@@ -243,23 +244,31 @@ namespace DeviceIO
         }
 
         /// <summary>
-        /// Runs the ISP: mode 0 the MP ISP just sent (state RAM_SORTING), otherwise the FW burnt in
-        /// the flash (state RAM_FTL, MP version from the MP info area of its ISP header at 150).
+        /// Mode 0 goes back to the ROM code (state ROM_REALCHIP, or ROM_FPGA for FPGA=1). Otherwise
+        /// the loaded code runs: the FW loaded from the flash (state RAM_FTL; MP version from the
+        /// MP info area of its ISP header at 150), else the ISP just sent (state RAM_SORTING).
         /// </summary>
         public bool JumpToISPFlow_JumpToIsp(byte mode, int retries)
         {
             if (!Alive()) return false;
             if (mode == 0)
             {
-                infoOverride[14] = 4;
+                infoOverride[14] = (byte)(drive.GetInt("FPGA") != 0 ? 1 : 2);
+                fwLoaded = false;
                 return true;
             }
             byte[] header = FindISPHeader();
-            if (header == null) return false;
-            infoOverride[14] = 3;
-            infoOverride[65] = header[150 + 1];
-            infoOverride[66] = header[150 + 2];
-            infoOverride[87] = header[150 + 23];
+            if (fwLoaded && header != null)
+            {
+                infoOverride[14] = 3;
+                infoOverride[65] = header[150 + 1];
+                infoOverride[66] = header[150 + 2];
+                infoOverride[87] = header[150 + 23];
+            }
+            else
+            {
+                infoOverride[14] = 4;
+            }
             return true;
         }
         #endregion

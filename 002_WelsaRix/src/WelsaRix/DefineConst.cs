@@ -97,7 +97,7 @@ namespace WelsaRix
     /* Ink mode written to the ink die extension page */
     public enum NFOpMode : byte
     {
-        BLK_MODE_SLC    = InkModeGroup.BLOCK_MODE_SLC,
+        BLK_MODE_SLC    = InkModeGroup.USE_SLC_PAGE,     // SLC die, block type (low nibble) chosen later
     }
 
     /* FW logical operation mode (MPParameter.fwNFOpMode) */
