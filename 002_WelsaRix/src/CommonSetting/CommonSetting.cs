@@ -29,7 +29,11 @@ namespace CommonSetting
         /// </summary>
         public static bool isEnablePreLoadDataCompare;
         public static string settingFilePath;
-        public static string settingPortMappingFilePath;
+        /// <summary>
+        /// "" until a port-mapping file is named: the settings form then saves to PortMapping.ini
+        /// in the program folder.
+        /// </summary>
+        public static string settingPortMappingFilePath = "";
         public static string defaultFormTitle;
     }
 }
