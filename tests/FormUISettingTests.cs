@@ -53,6 +53,7 @@ namespace Tests
         public void Dispose()
         {
             if (mpDatBackup != null) File.WriteAllBytes(mpDat, mpDatBackup);
+            else File.Delete(mpDat);
             File.Delete(setting);
             File.Delete(portMap);
             Directory.Delete(dir, true);
