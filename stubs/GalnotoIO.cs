@@ -50,7 +50,7 @@ namespace DeviceIO
         public bool ROMFunction_GetDeviceVendorInfo(byte[] buf, int len)
         {
             if (drive == null) return false;
-            Array.Copy(VendorInfo(), buf, Math.Min(Math.Min(len, buf.Length), 512));
+            Array.Copy(VendorInfo(), buf, Math.Min(buf.Length, 512));
             return true;
         }
 
