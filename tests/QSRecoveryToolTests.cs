@@ -58,7 +58,7 @@ namespace Tests
                 finally
                 {
                     if (form != null) { form.Close(); form.Dispose(); }
-                    foreach (Form f in Application.OpenForms.Cast<Form>().ToArray()) f.Dispose();
+                    foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f is ErrorForm || f is ErrorForm_NotSupport).ToArray()) f.Dispose();
                     Application.ThreadException -= h;
                 }
             });
