@@ -1727,7 +1727,7 @@ namespace MelteRio
         {
             // devcon restarts every device whose instance id starts with USB\. Nothing happens
             // when the utility is missing.
-            String DevNodePath = System.Windows.Forms.Application.StartupPath+ "\\Utility\\devcon.exe ";
+            String DevNodePath = System.Windows.Forms.Application.StartupPath+ "\\Utility\\devcon.exe";
             if (File.Exists(DevNodePath))
             {
                 Process.Start(DevNodePath, "restart @USB\\*");
