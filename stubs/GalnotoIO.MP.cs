@@ -4,7 +4,7 @@
 //    written (WritePageData) read back as written, an erased or never written page reads 0xFF;
 //  - the NAND geometry comes from what the tool sent (CommonFlow_SendNFConfig);
 //  - its quality comes from the drive's keys in the device list (see devices.ini):
-//      BadBlocks=3,17,40      blocks that fail erase/program; their pages read with 60 bit errors
+//      BadBlocks=3,17,40-60   blocks that fail erase/program; their pages read with 60 bit errors
 //      Seed=n                 page bit errors of good blocks: 0..3, derived from n, block and page
 //      BadColumns=0:100,1:7   bad byte columns per plane (plane:column), read back inverted
 //      PreTestPolls=n         status polls the sorting pre-test takes before it is done (default 1)
@@ -35,6 +35,7 @@ namespace DeviceIO
         private byte selfTestStatus;
         private uint selfTestSector;
         private uint selfTestEnd;
+        private uint selfTestStep;
 
         /// <summary>The drive still answers: opened, and still plugged in the device list.</summary>
         private bool Alive()
@@ -68,12 +69,19 @@ namespace DeviceIO
         private int PageSize { get { return NFValue(0x2A, 16384); } }
         private int PlaneCount { get { return NFValue(0x14, 2); } }
 
-        private List<int> BadBlocks()
+        private HashSet<int> badBlocks;
+
+        private HashSet<int> BadBlocks()
         {
-            List<int> list = new List<int>();
+            if (badBlocks != null) return badBlocks;
+            badBlocks = new HashSet<int>();
             foreach (string s in drive.Get("BadBlocks").Split(new[] { ',', ' ' }, StringSplitOptions.RemoveEmptyEntries))
-                list.Add(int.Parse(s));
-            return list;
+            {
+                string[] range = s.Split('-');
+                for (int b = int.Parse(range[0]); b <= int.Parse(range[range.Length - 1]); b++)
+                    badBlocks.Add(b);
+            }
+            return badBlocks;
         }
 
         private byte PageBitErr(int blk, int page)
@@ -113,7 +121,7 @@ namespace DeviceIO
         {
             if (!Alive()) return false;
             Dictionary<long, byte[]> pages = Flash();
-            List<int> bad = BadBlocks();
+            HashSet<int> bad = BadBlocks();
             statusGood = 0;
             lock (pages)
             {
@@ -177,39 +185,78 @@ namespace DeviceIO
         #endregion
 
         #region ISP in flash
-        /// <summary>The first programmed page that holds an ISP header (it starts 80 01 00 00).</summary>
-        private byte[] FindISPHeader()
+        /// <summary>The programmed pages holding an ISP header (they start 80 01 00 00), in address order.</summary>
+        private List<long> ISPHeaderPages()
         {
+            List<long> found = new List<long>();
             Dictionary<long, byte[]> pages = Flash();
             lock (pages)
             {
                 foreach (long key in pages.Keys.OrderBy(k => k))
                 {
                     byte[] p = pages[key];
-                    if (p.Length >= 4 && p[0] == 0x80 && p[1] == 0x01 && p[2] == 0x00 && p[3] == 0x00)
-                        return p;
+                    if (p.Length >= 250 && p[0] == 0x80 && p[1] == 0x01 && p[2] == 0x00 && p[3] == 0x00)
+                        found.Add(key);
                 }
             }
-            return null;
+            return found;
         }
 
+        private byte[] FindISPHeader()
+        {
+            List<long> found = ISPHeaderPages();
+            if (found.Count == 0) return null;
+            Dictionary<long, byte[]> pages = Flash();
+            lock (pages)
+            {
+                return pages[found[0]];
+            }
+        }
+
+        /// <summary>
+        /// The ISP header the MP ISP loaded from the flash (MP_LoadISPHeader), as the firmware keeps
+        /// it: its two signature words (at 0 and 246) read 80 16 18 00 once the loader accepted it.
+        /// </summary>
         public bool HighLvlFlow_ReadISPHeader(ref byte[] buf)
         {
             if (!Alive()) return false;
             byte[] header = FindISPHeader();
-            if (header == null) return false;
+            Array.Clear(buf, 0, buf.Length);
+            if (header == null) return true;
             Array.Copy(header, buf, Math.Min(header.Length, buf.Length));
+            foreach (int at in new[] { 0, 246 })
+            {
+                buf[at] = 0x80; buf[at + 1] = 0x16; buf[at + 2] = 0x18; buf[at + 3] = 0x00;
+            }
             return true;
         }
 
-        public bool SortingFlow_HighLvlLoadIspHeader(ref byte[] buf)
+        /// <summary>[0] = 1 when the MP ISP found an ISP header in the flash.</summary>
+        public bool SortingFlow_HighLvlLoadIspHeader(ref byte[] status)
         {
-            return HighLvlFlow_ReadISPHeader(ref buf);
+            if (!Alive()) return false;
+            Array.Clear(status, 0, status.Length);
+            status[0] = (byte)(FindISPHeader() != null ? 1 : 0);
+            return true;
         }
 
+        /// <summary>[0] count of ISP header pages, then their raw addresses (block &lt;&lt; raBlkOffset | page), 4 bytes BE each.</summary>
         public bool Engineering_ScanISPHeaderRA(ref byte[] buf)
         {
-            return HighLvlFlow_ReadISPHeader(ref buf);
+            if (!Alive()) return false;
+            Array.Clear(buf, 0, buf.Length);
+            int raBlkOffset = nfConfig != null ? nfConfig[0x2E] : 0;
+            List<long> found = ISPHeaderPages();
+            for (int i = 0; i < found.Count && 1 + i * 4 + 4 <= buf.Length; i++)
+            {
+                uint ra = (uint)(((found[i] >> 16) << raBlkOffset) | (found[i] & 0xFFFF));
+                buf[1 + i * 4] = (byte)(ra >> 24);
+                buf[2 + i * 4] = (byte)(ra >> 16);
+                buf[3 + i * 4] = (byte)(ra >> 8);
+                buf[4 + i * 4] = (byte)ra;
+                buf[0]++;
+            }
+            return true;
         }
 
         /// <summary>The FW reads its bad-block table from the boot block pages (count BE at 0..1).</summary>
@@ -432,6 +479,7 @@ namespace DeviceIO
             selfTestStatus = (byte)(mode == 5 ? 4 : 8);
             selfTestSector = startLba;
             selfTestEnd = startLba + lbaCount;
+            selfTestStep = lbaCount / 2 + 1;
             return true;
         }
 
@@ -442,7 +490,7 @@ namespace DeviceIO
             {
                 selfTestStatus |= 16;
             }
-            selfTestSector = Math.Min(selfTestEnd, selfTestSector + (selfTestEnd - selfTestSector) / 2 + 2048);
+            selfTestSector = Math.Min(selfTestEnd, selfTestSector + selfTestStep);
             testedSector = selfTestSector;
             verifyFailSector = (selfTestStatus & 8) != 0 ? (uint)drive.GetInt("VerifyFail") : 0;
             status = selfTestStatus;
