@@ -61,14 +61,19 @@ namespace Tests
             public string message;
         }
 
-        // The worker as StartMP creates and sets it up, run to its completion callback.
-        static Result Run(string storagePath, Action<DGFlow_MainCtrlXL> whileRunning = null, string[] sortingLogFilePath = null)
+        static NandFlashCfg LoadNF()
         {
             NandFlashCfg nfcfg = new NandFlashCfg();
             string nfFile = Path.Combine(dir, "SIM-TLC.ini");
             File.WriteAllText(nfFile, NF);
             Assert.True(nfcfg.LoadNandFlashCfg(nfFile));
+            return nfcfg;
+        }
 
+        // The worker as StartMP creates and sets it up, run to its completion callback.
+        static Result Run(string storagePath, Action<DGFlow_MainCtrlXL> whileRunning = null, string[] sortingLogFilePath = null)
+        {
+            NandFlashCfg nfcfg = LoadNF();
             DGFlow_MainCtrlXL worker = new DGFlow_MainCtrlXL_eX3();
             usb_port_device_info port = new usb_port_device_info();
             port.storagePath = storagePath;
@@ -124,7 +129,18 @@ namespace Tests
             UISetting.ManufactureOption.isEnableFWSelfTest = true;
             Result r = Run(path);
             Assert.True(r.isMpProgressError == 0, r.message);
+            // failed options are named; the speed test shows its speeds
+            Assert.DoesNotContain(UISetting.SortingResultUI.BurnInFail, r.message);
+            Assert.DoesNotContain(UISetting.SortingResultUI.ForamtFail, r.message);
+            Assert.Contains(" W: ", r.message);
             Assert.Equal("preloaded", File.ReadAllText(Path.Combine(dir, "drives", "Drive1", "readme.txt")));
+            // the manufacture table the MP wrote is found again through the ISP header
+            GalnotoIO io = new GalnotoIO(1, 1);
+            Assert.True(io.OpenDevice(path));
+            ManufactureClass.ManufactureClass table = new ManufactureClass.ManufactureClass();
+            table.InitialManufactureClass(io, LoadNF());
+            Assert.True(table.GetMFDataFromNF());
+            Assert.True(table.GetManufactureTableStatus());
         }
 
         [Fact]
