@@ -51,6 +51,7 @@ namespace Tests
             UISetting.ManufactureOption.optiOptionIdx = 1;
             UISetting.ManufactureOption.sectorSetupIdx = 1;
             CommonSetting.CommonSetting.enableEngineeringMode = false;
+            CommonSetting.CommonSetting.isEnablePreLoadDataCompare = false;
             return Stubs.SimDrives.Load()[0].StoragePath;
         }
 
@@ -94,7 +95,7 @@ namespace Tests
             worker.mainFormPortLabel = label;
             worker.sortingLogFilePath = sortingLogFilePath;
             // Started from a thread of its own: without the test runner's synchronization context the
-            // worker reports progress and completion on pool threads (the main window's message loop here).
+            // worker reports progress and completion on pool threads (in the tool: on the UI thread).
             Thread start = new Thread(() => worker.WorkStart());
             start.Start();
             start.Join();
