@@ -24,10 +24,8 @@ namespace DeviceIO
         private static Dictionary<string, Dictionary<long, byte[]>> flash = new Dictionary<string, Dictionary<long, byte[]>>();
 
         private byte[] nfConfig;
-        private byte[] mpInfo;
         private bool fwLoaded;
         private byte lastNFStatus;
-        private byte sortingMode;
         private int pollCnt;
         private byte sortingState;
         private int preTestBlk;
@@ -108,12 +106,7 @@ namespace DeviceIO
             return true;
         }
 
-        public bool CommonFlow_SendMpInfo(byte[] data)
-        {
-            if (!Alive()) return false;
-            mpInfo = (byte[])data.Clone();
-            return true;
-        }
+        public bool CommonFlow_SendMpInfo(byte[] data) { return Alive(); }
         #endregion
 
         #region Page access
@@ -324,7 +317,6 @@ namespace DeviceIO
         public bool SortingFlow_InitSortingFlow(byte[] initialValue)
         {
             if (!Alive()) return false;
-            sortingMode = initialValue[1];
             sortingState = 0;
             return true;
         }
@@ -411,7 +403,6 @@ namespace DeviceIO
         public bool SortingFlow_StartMainSorting(byte mode)
         {
             if (!Alive()) return false;
-            sortingMode = mode;
             sortingState = 0xA3;
             sortingBatch.Clear();
             return true;

@@ -23,7 +23,6 @@ namespace ManufactureClass
         private MFTableRAPacket mfTableRA;
         private List<byte> tableDestValidPageList = new List<byte>();
         private bool isValidTable;
-        private bool isTableRA;
 
         public void InitialManufactureClass(GalnotoIO galnotoIO, NandFlashCfg nfCfg)
         {
@@ -40,7 +39,6 @@ namespace ManufactureClass
             mfTableRA.manufactureInfoPage = new byte[MFTableRAPacket.MF_TALBE_PAGE_NUMBER];
             tableDestValidPageList.Clear();
             isValidTable = false;
-            isTableRA = false;
         }
 
         #region Table fields
@@ -110,7 +108,6 @@ namespace ManufactureClass
         /// <summary>The table block is given as a remapped (RA) block: raBlkOffset is its shift.</summary>
         public void SetManufactureTableRA(bool isRA)
         {
-            isTableRA = isRA;
             mfTableRA.blkRAShiftOffset = isRA ? NFCFG.raBlkOffset : (byte)0;
         }
 
