@@ -59,6 +59,9 @@ namespace Tests
             {
                 File.WriteAllBytes(Path.Combine(root, "bin", "1026", isp + ".bin"), new byte[0]);
             }
+            // an engineering log another test left open would be opened a second time
+            CommonSetting.CommonSetting.enableEngineeringMode = true;
+            Addon.LogSystem.CloseFile();
             CommonSetting.CommonSetting.enableEngineeringMode = false;
             return Path.Combine(root, "MainFormTests.ini");
         }
@@ -88,6 +91,7 @@ namespace Tests
                 catch (Exception e) { error = e; }
                 finally
                 {
+                    if (form != null && !form.IsDisposed) form.Close();
                     foreach (Form f in Application.OpenForms.Cast<Form>().ToArray()) f.Dispose();
                     Application.ThreadException -= h;
                 }
