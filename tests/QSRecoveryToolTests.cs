@@ -105,7 +105,7 @@ namespace Tests
                 Assert.True(File.Exists(Path.Combine(Application.StartupPath, "DLL", "driver", "x64", "diskfilter.sys")));
                 NandFlashCfgManager db = Get<NandFlashCfgManager>(form, "NFCfgDB");
                 Assert.NotEmpty(db.gNfCfgDB);
-                Assert.Equal(Directory.GetFiles(Path.Combine(Application.StartupPath, "Nf")).Length, db.gNfCfgDB.Count);
+                Assert.Equal(Directory.GetFiles(Path.Combine(Application.StartupPath, "nf")).Length, db.gNfCfgDB.Count);
                 Assert.All(db.gNfCfgDB, c => Assert.True(c.vendor != "Unknown" && c.ceCount == 1 && c.id[0] == 6));
                 string folder = Path.Combine(dir, "drives", "Drive1") + Path.DirectorySeparatorChar;
                 Assert.Equal(new[] { folder + "     (Pendrive Device)" }, Items(form));
@@ -203,9 +203,9 @@ namespace Tests
             Devices(QS1105);
             WithForm(form =>
             {
-                Assert.True(Directory.Exists(Path.Combine(Application.StartupPath, "Nf")));
+                Assert.True(Directory.Exists(Path.Combine(Application.StartupPath, "nf")));
                 form.Close();
-                Assert.False(Directory.Exists(Path.Combine(Application.StartupPath, "Nf")));
+                Assert.False(Directory.Exists(Path.Combine(Application.StartupPath, "nf")));
             });
         }
 

@@ -106,11 +106,11 @@ namespace QS_Recovery_Tool
             System.IO.File.WriteAllBytes(@".\DLL\driver\x64\diskfilter.sys", global::QS_Recovery_Tool.Properties.Resources.diskfilter_x64);
             System.IO.File.WriteAllBytes(@".\DLL\driver\x86\diskfilter.sys", global::QS_Recovery_Tool.Properties.Resources.diskfilter_x86);
             // CreateNFDB must run before BulidDataBase, which reads the files it writes.
-            // CreateNFDB writes to .\Nf under the current directory, while BulidDataBase reads
-            // StartupPath\Nf. They are the same folder only when those two directories match.
+            // CreateNFDB writes to .\nf under the current directory, while BulidDataBase reads
+            // StartupPath\nf. They are the same folder only when those two directories match.
             CreateNFDB();
             NFCfgDB = new NandFlashDB.NandFlashCfgManager();
-            NFCfgDB.BulidDataBase(Application.StartupPath + "\\Nf");
+            NFCfgDB.BulidDataBase(Application.StartupPath + "\\nf");
             // Fills ufdDevInfo and the combo box so a drive can be picked before Start Recovery.
             ScanDev();
 
@@ -401,7 +401,7 @@ namespace QS_Recovery_Tool
             }
         }
         /// <summary>
-        /// Unpacks the NFDB resource into .\Nf. The layout is shared with the recovery packages.
+        /// Unpacks the NFDB resource into .\nf. The layout is shared with the recovery packages.
         /// Bytes 0x00–0x0F hold the tag, and an int32 at 0x10 gives filePoint. The comma list
         /// "name,length,..." runs from 0x220 up to filePoint. File data follows from filePoint,
         /// back to back in list order.
@@ -424,9 +424,9 @@ namespace QS_Recovery_Tool
                 // are decimal text.
                 for (int i = 0; i < fileList.Length / 2; i++)
                 {
-                    string path = Path.Combine(".\\Nf", fileList[i * 2]);
+                    string path = Path.Combine(".\\nf", fileList[i * 2]);
                     
-                    if (createFolder(".\\Nf"))
+                    if (createFolder(".\\nf"))
                     {
                         FileStream fs = File.Create(path);
                         if (fs != null)
@@ -716,10 +716,10 @@ namespace QS_Recovery_Tool
         {
             System.IO.DirectoryInfo path = new System.IO.DirectoryInfo(@".\DLL");
             Process proc = Process.GetCurrentProcess();
-            if (System.IO.Directory.Exists(@".\Nf")) {
+            if (System.IO.Directory.Exists(@".\nf")) {
                 try
                 {
-                    System.IO.Directory.Delete(@".\Nf",true);
+                    System.IO.Directory.Delete(@".\nf",true);
                 }
                 catch
                 {
