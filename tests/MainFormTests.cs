@@ -253,7 +253,7 @@ namespace Tests
                 for (int i = 0; i < 2; i++)
                 {
                     Assert.Equal(NormalMainForm.PortStateType.Done, State(form, i));
-                    Assert.True(UISetting.SortingResultUI.LableBgColorPass == form.portMsgArray[i].BackColor, form.portMsgArray[i].Text);
+                    Assert.True(UISetting.SortingResultUI.FontColorPass == form.portMsgArray[i].ForeColor, form.portMsgArray[i].Text);
                 }
             });
         }

@@ -41,7 +41,6 @@ namespace Tests
             Directory.CreateDirectory(Path.Combine(Application.StartupPath, "nf"));
             File.WriteAllText(Path.Combine(Application.StartupPath, "nf", "SIM-TLC.ini"), NF);
             UISetting.ManufactureOption.InitialOption();
-            UISetting.SortingSetting.InitialOption();
             UISetting.NandFlashBinSetting.InitialOption();
             UISetting.SortingResultUI.InitialOption();
             UISetting.USBOption.InitialOption();

@@ -8,12 +8,14 @@ namespace UISetting
     /// </summary>
     public static class SortingSetting
     {
+        // The defaults are given here as well as in InitialOption: the flows read only these nested
+        // classes, and reading them never runs a static constructor of SortingSetting.
         public static class COMMON
         {
-            public static bool isEnableManuInfoBlk;
-            public static bool IsEnableEraseAllBlkBe4MP;
-            public static bool isEnableEraseAllCE;
-            public static int numOfBootBlk;
+            public static bool isEnableManuInfoBlk = true;
+            public static bool IsEnableEraseAllBlkBe4MP = false;
+            public static bool isEnableEraseAllCE = false;
+            public static int numOfBootBlk = 4;
         }
 
         public static class ST19NM_TLC
@@ -21,28 +23,23 @@ namespace UISetting
             /// <summary>
             /// Percentage added to the measured read speed.
             /// </summary>
-            public static byte rTestSpeedUp;
+            public static byte rTestSpeedUp = 0;
             /// <summary>
             /// Upper bound of the sorting ECC threshold; ManufactureOption.eccLimit can only lower it.
             /// </summary>
-            public static byte sortingECCMaxValue;
+            public static byte sortingECCMaxValue = 40;
         }
 
         public static class ST19NM_MLC
         {
-            public static byte rTestSpeedUp;
-            public static byte sortingECCMaxValue;
+            public static byte rTestSpeedUp = 0;
+            public static byte sortingECCMaxValue = 40;
         }
 
         public static class ST24NM_MLC
         {
-            public static byte rTestSpeedUp;
-            public static byte sortingECCMaxValue;
-        }
-
-        static SortingSetting()
-        {
-            InitialOption();
+            public static byte rTestSpeedUp = 0;
+            public static byte sortingECCMaxValue = 40;
         }
 
         public static void InitialOption()
