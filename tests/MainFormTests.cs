@@ -300,7 +300,7 @@ namespace Tests
                 Get<Button>(form, "button_StartMP").PerformClick();
                 Get<Button>(form, "button_StopMP").PerformClick();
                 Assert.True(PumpUntil(() => NoneSorting(form), 30000));
-                Assert.NotEqual(UISetting.SortingResultUI.LableBgColorPass, form.portMsgArray[0].BackColor);
+                Assert.Equal(UISetting.SortingResultUI.FontColorFail.ToArgb(), form.portMsgArray[0].ForeColor.ToArgb());
             });
         }
 
