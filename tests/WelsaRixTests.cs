@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using DeviceIO;
@@ -21,25 +22,33 @@ namespace Tests
             "SortingISP=SortingISP_T19TLC.bin\nMPISPName=MPISP_T19TLC.bin\nOptimizeISPName=OptimizeISP_T19TLC.bin\nNormalISPName=NormalISP_T19TLC.bin\n";
         // A fresh drive in ROM: IC 5, one CE
         const string ROM = "IC=5\nState=2\nFW=81\nNandID=98 DE 98 92 72 D7\nInfo400=00 FF FF FF\nInfo410=00 F0 00 00\nSeed=7\nBadBlocks=5,6,300\n";
+        const string MLCNF = "[NandFlash]\nVendor=Toshiba\nPartNumber=SIM-MLC\nID=6,98h,D7h,94h,32h,76h,56h\nProcess=24nm\nType=MLC\nCapacity=4\nCECount=1\n" +
+            "DieCountPerCE=1\nPhyPlaneCountPerDie=2\nBlkNumPerDie=512\nPageSize=8192\nSpareSize=640\nOperationFlag=20h\nRABlkOffset=4\nPlaneMask=1h\n" +
+            "SLCPageNumPerBlk=128\nNormalPageNumPerBlk=256\nEccCtrl=C9h\nEccBitErrThr=59h\nECUSize=1024\nNFClock=40\nEnhanceDataOut=1\nScramble=1\n" +
+            "SortingISP=SortingISP_T24MLC.bin\nMPISPName=MPISP_T24MLC.bin\nNormalISPName=NormalISP_T24MLC.bin\n";
+        const string MLC = "IC=5\nState=2\nFW=81\nNandID=98 D7 94 32 76 56\nInfo400=00 FF FF FF\nInfo410=00 F0 00 00\nSeed=7\n";
         const int BinCode = 5 * 256 + 2;
 
         static string dir;
+        static string nf;
 
-        static string Setup(string drive)
+        static string Setup(string drive, string nfData = NF)
         {
+            nf = nfData;
             dir = Path.Combine(Path.GetTempPath(), "welsarix-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Path.Combine(dir, "drives", "Drive1"));
             string devices = Path.Combine(dir, "devices.ini");
             File.WriteAllText(devices, "[Drive1]\nHub=1\nPort=1\nSerial=WR" + Guid.NewGuid().ToString("N").Substring(0, 8) + "\n" + drive);
             Environment.SetEnvironmentVariable(Stubs.SimDrives.Variable, devices);
-            foreach (string name in new[] { "SortingISP_T19TLC.bin", "MPISP_T19TLC.bin", "NormalISP_T19TLC.bin" })
+            foreach (string key in new[] { "SortingISP=", "MPISPName=", "NormalISPName=" })
             {
+                string name = nf.Split('\n').First(l => l.StartsWith(key)).Substring(key.Length);
                 string isp = Path.Combine(Application.StartupPath, "bin", BinCode.ToString(), name);
                 Directory.CreateDirectory(Path.GetDirectoryName(isp));
                 File.WriteAllBytes(isp, new byte[0]);
             }
             Directory.CreateDirectory(Path.Combine(Application.StartupPath, "nf"));
-            File.WriteAllText(Path.Combine(Application.StartupPath, "nf", "SIM-TLC.ini"), NF);
+            File.WriteAllText(Path.Combine(Application.StartupPath, "nf", "SIM-TLC.ini"), nf);
             UISetting.ManufactureOption.InitialOption();
             UISetting.NandFlashBinSetting.InitialOption();
             UISetting.SortingResultUI.InitialOption();
@@ -65,16 +74,16 @@ namespace Tests
         {
             NandFlashCfg nfcfg = new NandFlashCfg();
             string nfFile = Path.Combine(dir, "SIM-TLC.ini");
-            File.WriteAllText(nfFile, NF);
+            File.WriteAllText(nfFile, nf);
             Assert.True(nfcfg.LoadNandFlashCfg(nfFile));
             return nfcfg;
         }
 
         // The worker as StartMP creates and sets it up, run to its completion callback.
-        static Result Run(string storagePath, Action<DGFlow_MainCtrlXL> whileRunning = null, string[] sortingLogFilePath = null)
+        static Result Run(string storagePath, Action<DGFlow_MainCtrlXL> whileRunning = null, string[] sortingLogFilePath = null, DGFlow_MainCtrlXL worker = null)
         {
             NandFlashCfg nfcfg = LoadNF();
-            DGFlow_MainCtrlXL worker = new DGFlow_MainCtrlXL_eX3();
+            worker = worker ?? new DGFlow_MainCtrlXL_eX3();
             usb_port_device_info port = new usb_port_device_info();
             port.storagePath = storagePath;
             port.deviceHubId = 1;
@@ -112,6 +121,23 @@ namespace Tests
             Assert.True(r.isMpProgressError == 0, r.message);
             Assert.Contains("7680MB, TLC, 1 CE", r.message);
             Assert.Equal(3, r.binLevel);    // the 7680 MB bin
+        }
+
+        // MLC drives: the flows NormalMainForm.StartMP creates for operation flags 20h and 21h/22h
+        [Fact]
+        public void LowLevelFormatWithSorting_24nmMLC_Passes()
+        {
+            Result r = Run(Setup(MLC, MLCNF), null, null, new DGFlow_MainCtrlXL_eX2());
+            Assert.True(r.isMpProgressError == 0, r.message);
+            Assert.Contains("MLC, 1 CE", r.message);
+        }
+
+        [Fact]
+        public void LowLevelFormatWithSorting_19nmMLC_Passes()
+        {
+            Result r = Run(Setup(MLC, MLCNF.Replace("=20h", "=21h")), null, null, new DGFlow_MainCtrlXL_19nmeX2());
+            Assert.True(r.isMpProgressError == 0, r.message);
+            Assert.Contains("MLC, 1 CE", r.message);
         }
 
         [Fact]

@@ -3102,7 +3102,7 @@ namespace WelsaRix
 
                 SelISPHeaderAddr.GetBadBlockList(badBlockList);
 
-                if (NFCFG.operationFlag == 0x21 || NFCFG.operationFlag == 0x22)
+                if (NFCFG.operationFlag == 0x21 || NFCFG.operationFlag == 0x22 || NFCFG.operationFlag == 0x20)
                 {
                     SelISPHeaderAddr.BCEnable = true;
                     SelISPHeaderAddr.GetBCInfo(SortingResults.sortingResultBadColumnNum, SortingResults.sortingResultBadColumnCtrlCode);
@@ -3487,7 +3487,7 @@ namespace WelsaRix
                 SortingResults.slcBlkStatus[(SortingResults.slcBlkStatus.Count - 1)].pageBitErrCnt = new Byte[NFCFG.normalPageNumPerBlk];
             }
 
-            for (int PIdx = 0; PIdx < SortingResults.slcBlkStatus[(SortingResults.slcBlkStatus.Count - 1)].pageBitErrCnt.Length; PIdx++)
+            for (int PIdx = 0; PIdx < slcBlkStatusOri.pageBitErrCnt.Length; PIdx++)
             {
                 SortingResults.slcBlkStatus[(SortingResults.slcBlkStatus.Count - 1)].pageBitErrCnt[PIdx] = slcBlkStatusOri.pageBitErrCnt[PIdx];
             }
