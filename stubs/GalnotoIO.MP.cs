@@ -434,7 +434,8 @@ namespace DeviceIO
                 if (i > 0 && blk == 0) break;
                 sortingBatch.Add(blk);
             }
-            sortingState = 0xA3;
+            // a table with no block left (the last batch ended on the last block) is done at once
+            sortingState = (byte)(sortingBatch.Count > 0 ? 0xA3 : 0xAA);
             return true;
         }
 
