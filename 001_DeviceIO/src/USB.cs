@@ -326,7 +326,7 @@ namespace DeviceIO
             int host_count = 0;
             List<string> devicepaths = new List<string>();
             /* USB Controller Counting(only actual USB Controllers, This doesn't count USB Devices) */
-            if (hwndUSB.ToInt32() != INVALID_HANDLE_VALUE)
+            if (hwndUSB.ToInt64() != INVALID_HANDLE_VALUE)
             {
 
                 bool bResult;
@@ -546,7 +546,7 @@ namespace DeviceIO
                 // present device of any class under the USB enumerator. These devices are tied to
                 // port entries only through the driver key read below.
                 IntPtr hwndUSB = SetupDiGetClassDevs(0, "USB", IntPtr.Zero, DIGCF_PRESENT | DIGCF_ALLCLASSES);
-                if (hwndUSB.ToInt32() != INVALID_HANDLE_VALUE)
+                if (hwndUSB.ToInt64() != INVALID_HANDLE_VALUE)
                 {
                     // One buffer serves every property read in the loop. Each read overwrites it,
                     // and PtrToStringAuto stops at the first terminator.
@@ -605,7 +605,7 @@ namespace DeviceIO
 
                 /*Get Physical Device Path*/
                 hwndUSB = SetupDiGetClassDevs(ref guid_dev, 0, IntPtr.Zero, DIGCF_PRESENT | DIGCF_DEVICEINTERFACE);
-                if (hwndUSB.ToInt32() != INVALID_HANDLE_VALUE)
+                if (hwndUSB.ToInt64() != INVALID_HANDLE_VALUE)
                 {
                     IntPtr Buffer = Marshal.AllocHGlobal(BUFFER_SIZE);
 
@@ -683,7 +683,7 @@ namespace DeviceIO
             IntPtr hwndUSB = SetupDiGetClassDevs(ref guid, 0, IntPtr.Zero, DIGCF_PRESENT | DIGCF_DEVICEINTERFACE);
             List<usb_storage_info> temp = new List<usb_storage_info>();
 
-            if (hwndUSB.ToInt32() != INVALID_HANDLE_VALUE)
+            if (hwndUSB.ToInt64() != INVALID_HANDLE_VALUE)
             {
 
                 bool bResult;
