@@ -655,7 +655,10 @@ namespace MelteRio
                             portMsgArray[j].Text = "";
                             portMsgArray[j].BackColor = LabelDefaultColor;
                             portMsgArray[j].ForeColor = LablelDefaultTextColor;
-                            portButtonArray[j].Text = String.Format("{0:00}", j+1);
+                            if (portButtonArray != null)
+                            {
+                                portButtonArray[j].Text = String.Format("{0:00}", j+1);
+                            }
                             break;
                         }
                     }
@@ -809,7 +812,7 @@ namespace MelteRio
                                     }
 
                                     portMsgArray[tmPortCtrl.PortIndex].Text = RentaLix.DeviceIdentifier.GenerateDeviceInfoString(IdentResult, CommonSetting.CommonSetting.enableEngineeringMode);
-                                    if (tmPortCtrl.DiskPath != null && tmPortCtrl.DiskPath.Trim().Length > 0)
+                                    if (portButtonArray != null && tmPortCtrl.DiskPath != null && tmPortCtrl.DiskPath.Trim().Length > 0)
                                     {
                                         portButtonArray[tmPortCtrl.PortIndex].Text = tmPortCtrl.DiskPath;
                                     }
@@ -838,7 +841,7 @@ namespace MelteRio
                                     }
 
                                     portMsgArray[tmPortCtrl.PortIndex].Text = RentaLix.DeviceIdentifier.GenerateDeviceInfoString(IdentResult, CommonSetting.CommonSetting.enableEngineeringMode);
-                                    if (tmPortCtrl.DiskPath != null && tmPortCtrl.DiskPath.Trim().Length > 0)
+                                    if (portButtonArray != null && tmPortCtrl.DiskPath != null && tmPortCtrl.DiskPath.Trim().Length > 0)
                                     {
                                         portButtonArray[tmPortCtrl.PortIndex].Text = tmPortCtrl.DiskPath;
                                     }
@@ -1667,6 +1670,11 @@ namespace MelteRio
                         else if (arrayPortCtrl[portIdx].NFCFG.operationFlag == 0x20)
                         {
                             arrayPortCtrl[portIdx].DGFlowWorker = new WelsaRix.DGFlow_MainCtrlXL_eX2();
+                        }
+                        else
+                        {
+                            button_Confirm.Enabled = true;
+                            continue;
                         }
 
 
