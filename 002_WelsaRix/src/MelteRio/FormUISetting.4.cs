@@ -299,6 +299,11 @@ namespace MelteRio
                         break;
                     }
                 }
+                // The duplicate check and assignment run only when a new hub/port pair was found.
+                if (!isTheInsertNewDevice)
+                {
+                    return;
+                }
                 for (int i = 0; i < USB_MAX_PORT_NUMBER; i++)
                 {
                     // Ports are compared by hub device path plus port number, not by hub index,
