@@ -35,6 +35,7 @@ namespace MelteRio
             comboBox_ECCLimit.Enabled      = false;
             comboBox_OptiOption.Enabled    = false;
             radioButton_LoadNFTable.Enabled      = false;
+            radioButton_EraseNFOnly.Enabled      = false;
             comboBox_FWSelfTestTimes.Enabled          = false;
             checkBox_IsAutoFixBB.Enabled         = false;
             comboBox_FWSelfTestType.Enabled      = false;
