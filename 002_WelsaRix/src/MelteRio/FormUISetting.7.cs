@@ -131,9 +131,9 @@ namespace MelteRio
             {
                 //fot 使用者模式，只開啟顯示測試過程的低階測試
                 //(卡量產使用者的邏輯的測試關閉)
-                comboBox_OptiOption.SelectedItem = 0;
-                comboBox_OptiOption.Items.Remove(1);
-                comboBox_OptiOption.Items.Remove(2);
+                comboBox_OptiOption.SelectedIndex = 0;
+                if (comboBox_OptiOption.Items.Count > 2) comboBox_OptiOption.Items.RemoveAt(2);
+                if (comboBox_OptiOption.Items.Count > 1) comboBox_OptiOption.Items.RemoveAt(1);
             }
 
             //Label不該是空的
@@ -596,7 +596,7 @@ namespace MelteRio
                                 }
                                 else
                                 {
-                                    endchar[length] = maskchar[length];
+                                    endchar[length] = maskchar[length] != '\0' ? maskchar[length] : textBox_SNEnd.Text[length];
                                 }
                             } 
                         }
@@ -614,7 +614,7 @@ namespace MelteRio
                                 }
                                 else
                                 {
-                                    endchar[length] = maskchar[length];
+                                    endchar[length] = maskchar[length] != '\0' ? maskchar[length] : textBox_SNEnd.Text[length];
                                 }
                             }                            
                         }
@@ -859,7 +859,7 @@ namespace MelteRio
 
             //結尾字串
             char[] charend = new char[int.Parse(comboBox_SNLength.Text)];
-            for (int i = 0; i < length; i++)
+            for (int i = 0; i < length && i < textBox_SNEnd.Text.Length; i++)
             {
                 charend[i] = textBox_SNEnd.Text[i];
             }
@@ -890,7 +890,7 @@ namespace MelteRio
              * *********************************** **/
             //包好新的字串
             string newlenend = "";
-            for (int i = 0; i < length; i++)
+            for (int i = 0; i < length && i < textBox_SNEnd.Text.Length; i++)
             {
                 newlenend = newlenend + charend[i];
             }
