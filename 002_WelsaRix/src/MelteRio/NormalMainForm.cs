@@ -1813,6 +1813,11 @@ namespace MelteRio
                 {
                     arrayPortCtrl[idx].DGFlowWorker = new WelsaRix.DGFlow_MainCtrlXL_eX2();
                 }
+                else
+                {
+                    portTimeArray[idx].Tag = false;
+                    continue;
+                }
 
                 // Timeout is derived from the capacity and operation flag, and tmPort checks it
                 // against this port's Stopwatch.
