@@ -196,8 +196,8 @@ namespace NandFlashDB
         }
 
         /// <summary>
-        /// Every file in the folder becomes an entry, including files that returned false. Those
-        /// keep default values with vendor and part number "Unknown".
+        /// Every file in the folder that loads successfully becomes an entry. Files that returned
+        /// false are not added.
         /// </summary>
         public void BulidDataBase(string dir_path)
         {
@@ -209,8 +209,10 @@ namespace NandFlashDB
             {
                 ini_filename = filePaths[idx].TrimStart(dir_path.ToCharArray());
                 nf_cfg = new NandFlashCfg();
-                nf_cfg.LoadNandFlashCfg(filePaths[idx]);
-                gNfCfgDB.Add(nf_cfg);
+                if (nf_cfg.LoadNandFlashCfg(filePaths[idx]))
+                {
+                    gNfCfgDB.Add(nf_cfg);
+                }
             }
         }
 
