@@ -249,8 +249,9 @@ namespace RentaLix
                 if (bw.CancellationPending)
                 {
                     dStatus.State = DlState.Abort;
-
-                    break;
+                    bw.ReportProgress(1, dStatus);
+                    e.Cancel = true;
+                    return;
                 }
                 Thread.Sleep(CommonSetting.NonXTALSetting.deviceDetectTimingGap);
             }
@@ -357,6 +358,15 @@ namespace RentaLix
 
         private void bwDlFlow_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
+            if (e.Error != null)
+            {
+                DlStatus dStatus = new DlStatus();
+                dStatus.State = DlState.Abort;
+                dStatus.Finished = true;
+                dStatus.Msg = e.Error.Message;
+                dStatus.LogMsg = e.Error.Message;
+                CallbackFunc(dStatus);
+            }
         }
 
         public enum DlState
