@@ -60,8 +60,8 @@ namespace WelsaRix
                     try
                     {
                         // BuildISPParameter must run before CreateUserCapacity, and both only when
-                        // sorting left errCode at SUCCESS. An exception here clears b_result but
-                        // does not return, so CreateUserCapacity is still attempted.
+                        // sorting left errCode at SUCCESS. An exception here clears b_result and
+                        // ends the flow.
                         if (!(MPParameters[ceIdx].BuildISPParameter(true, false)))
                         {
                             errCode = MPParameters[ceIdx].GetErrCode();
@@ -73,6 +73,7 @@ namespace WelsaRix
                         b_result = false;
                         errCode = (int)ErrCode.EXCEPTION;
                         LogSystem.WriteLogFile(portMappingIdx, "[ERR] [FATAL] BuildISPParameter()");
+                        return false;
                     }
 
                     //Create User Capacity
@@ -93,7 +94,7 @@ namespace WelsaRix
                         errCode = (int)ErrCode.EXCEPTION;
                         LogSystem.WriteLogFile(portMappingIdx, "[ERR] [FATAL] CreateUserCapacity()");
                     }
-                    // Runs even if one of the two steps above threw, since those catch blocks do
+                    // Runs even if CreateUserCapacity threw, since that catch block does
                     // not return.
                     MFTFlow_UpdatePlatformInfo();
                 }
@@ -581,7 +582,7 @@ namespace WelsaRix
                     LogSystem.WriteLogFile(portMappingIdx, "[ERR] [Jump ISP Code Fail! (A1)]");
                     return false;
                 }
-                if (tData[3] == 2)//In BG MP Mode
+                if (tData[14] == 2)//In BG MP Mode
                 {
                     if (!GalnotoIO.ROMFunction_FinishBGBootScan())
                     {
@@ -760,6 +761,12 @@ namespace WelsaRix
                         }
                 }
             }
+            if (numOfCE == 0)
+            {
+                LogSystem.WriteLogFile(portMappingIdx, "[ERR] [NF_IDENTIFY] [GetSortingNumOfCE]");
+                errCode = (int)ErrCode.ERR_NF_IDENTIFIFY;
+                return false;
+            }
             // The returned sorting indexes are logical (0..numOfCE-1); physicalCEIdxMap converts
             // them to physical CEs.
             sortingCEIdx = new byte[numOfCE];
@@ -800,7 +807,7 @@ namespace WelsaRix
         }
         /// <summary>
         /// Deep-copies the SLC block status so the sorting can change it and then be undone with
-        /// RestoreSLCBlkStatus. The max, average and total bit error fields are not copied here.
+        /// RestoreSLCBlkStatus. The max, average and total bit error fields are copied as well.
         /// </summary>
         protected void BackupSLCBlkStatus(out List<BlkECCStatus> slcBlkStatusOri)
         {
@@ -818,6 +825,9 @@ namespace WelsaRix
                 {
                     slcBlkStatusOri[slcBlkStatusOri.Count - 1].pageBitErrCnt[j] = SortingResults.slcBlkStatus[i].pageBitErrCnt[j];
                 }
+                slcBlkStatusOri[slcBlkStatusOri.Count - 1].maxBitErr = SortingResults.slcBlkStatus[i].maxBitErr;
+                slcBlkStatusOri[slcBlkStatusOri.Count - 1].avgBitErr = SortingResults.slcBlkStatus[i].avgBitErr;
+                slcBlkStatusOri[slcBlkStatusOri.Count - 1].totalBitErr = SortingResults.slcBlkStatus[i].totalBitErr;
             }
         }
         /// <summary>
