@@ -340,6 +340,7 @@ namespace WelsaRix
                 for (byte extPageRead = 0; extPageRead < MPParameters[domainIdx].mpBootBlkConfig.GetNumOfBootBlk(); extPageRead++)
                 {
                     existTotalHeader = false;
+                    tmpPageStartIdx = 255;
                     for (int i = 0; i < validpageIdx.Count; i++)
                     {
                         if (MPParameters[domainIdx].mpBootBlkConfig.IsSameAsAssignType(extPageRead, validpageIdx[i], MPParameter.MPBootBlkConfg.PageTypeFormat.VALID_PAGE))
