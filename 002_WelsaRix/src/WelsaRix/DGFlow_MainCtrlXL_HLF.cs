@@ -553,6 +553,7 @@ namespace WelsaRix
                     if (!HLF_ReadBBT(domainIdx, blkIdx, pgIdx, pageTemp))
                     {
                         pgReadStatus = false;
+                        break;
                     }
                     else
                     {
@@ -561,8 +562,8 @@ namespace WelsaRix
                     }
                 }
 
-                // Only the last page read decides whether a copy counts as good. If no copy
-                // passes, the table is still parsed from whatever ended up in the buffer.
+                // A copy counts as good only if every one of its pages reads well. If no copy
+                // passes, the load fails.
                 if (pgReadStatus)
                 {
                     errCode = 0;
@@ -570,6 +571,10 @@ namespace WelsaRix
                 }
             }
 
+            if (!pgReadStatus)
+            {
+                return false;
+            }
 
             // The bad-block count is the first two bytes, high byte first, followed by 2-byte
             // block numbers.
@@ -802,9 +807,6 @@ namespace WelsaRix
                 opResult = false;
             }
 
-            byte[] phyCEVenderInfo = new byte[4];
-
-
             // Vendor info version 0x51 and above carries the full CE map. Older data only flags CE
             // 0 and CE 2.
             if (venderInfo[16] >= 0x51)
@@ -843,8 +845,8 @@ namespace WelsaRix
 
             for (byte i = 0; i < MPParameters.Count; i++)
             {
-                // phyCEVenderInfo is never filled, so each domain selects CE value 0.
-                if (!SelectPhysicalCE(phyCEVenderInfo[i]))
+                // Each domain selects its CE from the physical CE map.
+                if (!SelectPhysicalCE(physicalCEIdxMap[i]))
                 {
                     LogDGFlow.WriteLogFile(portMappingIdx, "[ERR] [InitialEraseMPFlow()]");
                     return false;
