@@ -380,7 +380,10 @@ namespace WelsaRix
 
                             if (!isSortingTestDone && !isFastSortingPhase3Done && sortingGetResultBlkIdx >= sortingTestBlkTable.Length / 2)
                             {
-                                FastSortingPhase3(sortingGetResultBlkIdx, sortingSLCMaxCapacity, 2);
+                                if (FastSortingPhase3(sortingGetResultBlkIdx, sortingSLCMaxCapacity, 2) && SortingResults.sortingNFOpMode == UICommVar.SORT_SLC_MODE)
+                                {
+                                    isSortingTestDone = true;
+                                }
                                 isFastSortingPhase3Done = true;
                             }
 
@@ -1480,7 +1483,7 @@ namespace WelsaRix
                                     }
                                 }
                             }
-                            for (byte ecuIdx = 8; ecuIdx < 16; ecuIdx++)
+                            for (byte ecuIdx = 8; ecuIdx < 16 && newEccUsedValue < smallerEccUsedValue; ecuIdx++)
                             {
                                 if (SortingResults.sortingResultECU[planeCnt][ecuIdx] == false)
                                 {
@@ -1992,9 +1995,9 @@ namespace WelsaRix
                             _selectWLarrayList.Add(a);
                     }
 
-                    // This removes items from the list while walking it by index, so the entry
-                    // right after a removed one is skipped.
-                    for (int x = 0; x < _allInfoBlkDelBlk.Count; x++)
+                    // This removes items from the list while walking it by index, so it walks
+                    // from the end.
+                    for (int x = _allInfoBlkDelBlk.Count - 1; x >= 0; x--)
                     {
                         int _Check_bls = _allInfoBlkDelBlk[x];
 
