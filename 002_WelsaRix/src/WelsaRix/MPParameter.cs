@@ -1312,14 +1312,14 @@ namespace WelsaRix
                 ftlTable.badBlkTable = newBadBlkList;
             }
 
-            // Splits the span into even and odd halves, giving the odd half one more block when
+            // Splits the span into even and odd halves, giving the even half one more block when
             // numTotalBlk is odd. tlcBlkStart is already even from Build_BuildTlcBlkStartPara, so
             // the span parity matches numTotalBlk.
             FTLParameters.numEvenPhyBlk = (FTLParameters.numTotalBlk - FTLParameters.tlcBlkStart) / 2;
             FTLParameters.numOddPhyBlk = (FTLParameters.numTotalBlk - FTLParameters.tlcBlkStart) / 2;
             if (FTLParameters.numTotalBlk % 2 != 0)
             {
-                FTLParameters.numOddPhyBlk ++;
+                FTLParameters.numEvenPhyBlk ++;
             }
             // Only bad blocks at or above tlcBlkStart reduce the counts, because blocks below it
             // are outside the span.
