@@ -978,6 +978,13 @@ namespace WelsaRix
                             break;
                         }
 
+                        if (CheckFile == null)
+                        {
+                            retVal = false;
+                            errCode = 24578;
+                            break;
+                        }
+
                         FileStream CheckFile2 = new FileStream(temppath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
 
                         if (CheckFile.Length != CheckFile2.Length)
