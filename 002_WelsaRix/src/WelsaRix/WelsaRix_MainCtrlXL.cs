@@ -88,6 +88,10 @@ namespace WelsaRix
                         return false;
                     }
                 }
+                if (statusFormatDisk != DiskIO.Status.OK)
+                {
+                    return false;
+                }
         
             }
 
