@@ -122,8 +122,10 @@ namespace NandFlashDB
                 // a prefix.
                 nf_inf_filename = nf_directory_array[i].TrimStart(dir_path.ToCharArray());
                 nf_info = new NandFlashCfg();
-                nf_info.LoadNandFlashCfg(nf_directory_array[i]);
-                gNfCfgDB.Add(nf_info);
+                if (nf_info.LoadNandFlashCfg(nf_directory_array[i]))
+                {
+                    gNfCfgDB.Add(nf_info);
+                }
             }
         }
 
