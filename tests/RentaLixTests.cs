@@ -149,6 +149,10 @@ namespace Tests
             List<string> paths = Setup(TLC + "IC=5\nState=2\nBrand=0\n", "NandID=98 11 22 33 44 55\nIC=5\nState=2\n", TLC + "IC=5\nState=2\n");
 
             Assert.Equal(IdentificationResult.NonQS, Identify(paths[0]).IdentResult);
+            // a file in the nf folder that holds no flash entry matches no flash
+            string nf = Path.Combine(Path.GetDirectoryName(devices), "nf");
+            File.WriteAllText(Path.Combine(nf, "notes.txt"), "");
+            DeviceIdentifier.InitNandFlashDatabase(nf);
             DeviceIdentifier.DeviceIdentifierStatus unknown = Identify(paths[1]);
             Assert.Equal(IdentificationResult.UnknownFlash, unknown.IdentResult);
             Assert.Equal(Environment.NewLine + "No Flash or Flash Error ( 98h 11h 22h 33h 44h 55h )", DeviceIdentifier.GenerateDeviceInfoString(unknown, false));
