@@ -485,6 +485,16 @@ namespace Tests
                 TextBox begin = C<TextBox>(f, "textBox_SNBegin"), end = C<TextBox>(f, "textBox_SNEnd"), mask = C<TextBox>(f, "textBox_SNMask");
                 C<ComboBox>(f, "comboBox_SNLength").SelectedItem = "6";
                 method.SelectedIndex = 1;
+                // an End typed past a shorter mask keeps its own characters there, and a cleared
+                // End survives a length change
+                mask.Text = "12##";
+                end.Text = "129999";
+                method.SelectedIndex = 2;
+                Assert.Equal("12FF99", end.Text);
+                end.Text = "";
+                C<ComboBox>(f, "comboBox_SNLength").SelectedItem = "8";
+                C<ComboBox>(f, "comboBox_SNLength").SelectedItem = "6";
+                method.SelectedIndex = 1;
                 mask.Text = "12##A#";
                 Assert.Equal("1200A0", begin.Text);
                 Assert.Equal("1299A9", end.Text);
