@@ -78,13 +78,13 @@ namespace WelsaRix
 
 
         /// <summary>
-        /// Skips the ink-die and LED steps when errCode is 12288, the code this file sets when the
+        /// Skips the ink-die and LED steps when errCode is DEVICE_NOT_RESPONSE, the code this file sets when the
         /// device does not respond. Returns false only when one of those steps fails.
         /// </summary>
         public bool CloseLED_ERRStatus()
         {
             bool completeFlag = true;
-            if (errCode != 12288)
+            if (errCode != CommonSetting.ERRCode.DEVICE_NOT_RESPONSE)
             {
                 // errCode is saved and put back so the calls below cannot overwrite the error that
                 // decided the port's result.
@@ -492,22 +492,22 @@ namespace WelsaRix
                     // already added, including a partly filled one.
                     if (!GalnotoIO.HighLvlFlow_LoadBBTInFW(0, ref fwBBTInfo[ceIdx].basicBBTInfo, ceIdx, 1,isNeedVendorCmd))
                     {
-                        errCode = 12288;
+                        errCode = CommonSetting.ERRCode.DEVICE_NOT_RESPONSE;
                         return false;
                     }
                     if (!GalnotoIO.HighLvlFlow_LoadBBTInFW(1, ref fwBBTInfo[ceIdx].bbtInFW, ceIdx, 2, isNeedVendorCmd))
                     {
-                        errCode = 12288;
+                        errCode = CommonSetting.ERRCode.DEVICE_NOT_RESPONSE;
                         return false;
                     }
                     if (!GalnotoIO.HighLvlFlow_LoadBBTInFW(2, ref fwBBTInfo[ceIdx].bbtSlcDataInFw, ceIdx, 2, isNeedVendorCmd))
                     {
-                        errCode = 12288;
+                        errCode = CommonSetting.ERRCode.DEVICE_NOT_RESPONSE;
                         return false;
                     }
                     if (!GalnotoIO.HighLvlFlow_LoadBBTInFW(3, ref fwBBTInfo[ceIdx].bbtTlcDataInFw, ceIdx, 2, isNeedVendorCmd))
                     {
-                        errCode = 12288;
+                        errCode = CommonSetting.ERRCode.DEVICE_NOT_RESPONSE;
                         return false;
                     }
                 }
@@ -520,7 +520,7 @@ namespace WelsaRix
 
         /// <summary>
         /// Reads one raw page into a 1024-byte buffer using read config 0. An ECC error gives
-        /// 16384, not the no-response code, so callers can tell a bad page from a silent device.
+        /// WRITE_ISP_FAIL, not the no-response code, so callers can tell a bad page from a silent device.
         /// </summary>
         private bool HLF_ReadISPHeader(int blkIdx, byte pageIdx, out byte[] ispHeaderData)
         {
@@ -532,14 +532,14 @@ namespace WelsaRix
             if (!GalnotoIO.SetRWConfig(0))
             {
                 LogSystem.WriteLogFile(portMappingIdx, "[ERR] [DEVICE_NOT_RESPONSE] [SetRWConfig)]");
-                errCode = 12288;
+                errCode = CommonSetting.ERRCode.DEVICE_NOT_RESPONSE;
                 return false;
             }
 
             if (!GalnotoIO.ReadPageDataWoFFBug(blkIdx, pageIdx, ref ispHeaderData))
             {
                 LogSystem.WriteLogFile(portMappingIdx, "[ERR] [DEVICE_NOT_RESPONSE] [ReadPageData)]");
-                errCode = 12288;
+                errCode = CommonSetting.ERRCode.DEVICE_NOT_RESPONSE;
                 return false;
             }
 
@@ -547,14 +547,14 @@ namespace WelsaRix
 
             if (!GalnotoIO.CommonFlow_ReadNFStatus(out eccStatus))
             {
-                errCode = 12288;
+                errCode = CommonSetting.ERRCode.DEVICE_NOT_RESPONSE;
                 return false;
             }
 
             if (eccStatus != 0)
             {
                 LogSystem.WriteLogFile(portMappingIdx, "ECC Fail! ISPHeader Block Index: " + blkIdx + " Page Index: " + pageIdx);
-                errCode = 16384;
+                errCode = CommonSetting.ERRCode.WRITE_ISP_FAIL;
                 return false;
             }
 
@@ -583,26 +583,26 @@ namespace WelsaRix
             //Select PE and read LoadISP Status
             if (!GalnotoIO.SelectPhysicalCE(physicalCEIdxMap[domainIdx]))
             {
-                errCode = 12288;
+                errCode = CommonSetting.ERRCode.DEVICE_NOT_RESPONSE;
                 return false;
             }
 
             if (!GalnotoIO.CommonFlow_NFInit())
             {
-                errCode = 12288;
+                errCode = CommonSetting.ERRCode.DEVICE_NOT_RESPONSE;
                 return false;
             }
 
             if (!GalnotoIO.MP_LoadISPHeader())
             {
-                errCode = 12288;
+                errCode = CommonSetting.ERRCode.DEVICE_NOT_RESPONSE;
                 LogSystem.WriteLogFile(portMappingIdx, "[ERR] [DEVICE_NOT_RESPONSE] [MP_LoadISPHeader()]");
                 return false;
             }
 
             if (!GalnotoIO.SortingFlow_HighLvlLoadIspHeader(ref loadISPStatus))
             {
-                errCode = 12288;
+                errCode = CommonSetting.ERRCode.DEVICE_NOT_RESPONSE;
                 return false;
             }
 
@@ -614,7 +614,7 @@ namespace WelsaRix
             {
                 LogSystem.WriteLogFile(portMappingIdx, "Load ISP Header Fail!.");
                 ret = false;
-                errCode = 20481;
+                errCode = CommonSetting.ERRCode.LOAD_ISP_HEADER_FAIL;
             }
 
             LogSystem.WriteLogFile(portMappingIdx, "[Done ] [HLF_CheckISPHeaderStatus()]");
@@ -623,7 +623,7 @@ namespace WelsaRix
 
         /// <summary>
         /// Reads the header kept by the firmware, not a flash page. The four signature bytes at 0
-        /// must repeat at 246, or the header is rejected with 20481.
+        /// must repeat at 246, or the header is rejected with LOAD_ISP_HEADER_FAIL.
         /// </summary>
         private bool HLF_GetFWParaFromISPHeader_1103(byte domainIdx, HLF_Info hlfInfo)
         {
@@ -635,7 +635,7 @@ namespace WelsaRix
             if (!GalnotoIO.HighLvlFlow_ReadISPHeader(ref ispheaderData))
             {
                 LogSystem.WriteLogFile(portMappingIdx, "[ERR] [DEVICE_NOT_RESPONSE] [HighLvlFlow_ReadISPHeader()]");
-                errCode = 12288;
+                errCode = CommonSetting.ERRCode.DEVICE_NOT_RESPONSE;
                 return false;
             }
 
@@ -651,7 +651,7 @@ namespace WelsaRix
                     ispheaderData[249] == 0x00))))
                 {
                     LogSystem.WriteLogFile(portMappingIdx, "[ERR] [LOAD_ISP_HEADER_FAIL] [HLF_GetFWParaFromISPHeader()]");
-                    errCode = 20481;
+                    errCode = CommonSetting.ERRCode.LOAD_ISP_HEADER_FAIL;
                     return false;
                 }
             }
@@ -682,7 +682,7 @@ namespace WelsaRix
 
         /// <summary>
         /// Tries the ink-ext page in each boot block in turn until one parses. An ECC failure
-        /// (20481) moves on to the next copy, and any other error stops the scan. Returns false
+        /// (LOAD_ISP_HEADER_FAIL) moves on to the next copy, and any other error stops the scan. Returns false
         /// when every copy fails.
         /// </summary>
         private bool HLF_ScanInkDieExtPage(byte domainIdx, byte[] ispheaderData, HLF_Info hlfInfo)
@@ -720,7 +720,7 @@ namespace WelsaRix
 
                 if (!HLF_SetFTLParaFromInkExtPageData(domainIdx, blkIdx, (byte)pageIdx, hlfInfo))
                 {
-                    if (errCode != 20481)
+                    if (errCode != CommonSetting.ERRCode.LOAD_ISP_HEADER_FAIL)
                     {
                         return false;
                     }
@@ -842,7 +842,7 @@ namespace WelsaRix
             if (!GalnotoIO.HighLvlFlow_ReadISPHeader(ref ispheaderData))
             {
                 LogSystem.WriteLogFile(portMappingIdx, "[ERR] [DEVICE_NOT_RESPONSE] [HighLvlFlow_ReadISPHeader()]");
-                errCode = 12288;
+                errCode = CommonSetting.ERRCode.DEVICE_NOT_RESPONSE;
                 return false;
             }
             long tmp1 = 0;
@@ -860,7 +860,7 @@ namespace WelsaRix
                     && (ispheaderData[249] == 0x00))))
                 {
                     LogSystem.WriteLogFile(portMappingIdx, "[ERR] [LOAD_ISP_HEADER_FAIL] [HLF_GetFWParaFromISPHeader()]");
-                    errCode = 20481;
+                    errCode = CommonSetting.ERRCode.LOAD_ISP_HEADER_FAIL;
                     return false;
                 }
             }
@@ -964,21 +964,21 @@ namespace WelsaRix
             if (!GalnotoIO.SetRWConfig(3))
             {
                 LogSystem.WriteLogFile(portMappingIdx, "[ERR] [DEVICE_NOT_RESPONSE] [SetRWConfig)]");
-                errCode = 12288;
+                errCode = CommonSetting.ERRCode.DEVICE_NOT_RESPONSE;
                 return false;
             }
 
             if (!GalnotoIO.ReadPageDataWoFFBug(blkIdx, (byte)pageIdx, ref data))
             {
                 LogSystem.WriteLogFile(portMappingIdx, "[ERR] [DEVICE_NOT_RESPONSE] [ReadPageData)]");
-                errCode = 12288;
+                errCode = CommonSetting.ERRCode.DEVICE_NOT_RESPONSE;
                 return false;
             }
 
             if (!GalnotoIO.CommonFlow_ReadNFStatus(out eccStatus))
             {
                 LogSystem.WriteLogFile(portMappingIdx, "[ERR] [DEVICE_NOT_RESPONSE][CommonFlow_ReadNFStatus()]");
-                errCode = 12288;
+                errCode = CommonSetting.ERRCode.DEVICE_NOT_RESPONSE;
                 return false;
             }
 
@@ -987,9 +987,9 @@ namespace WelsaRix
                 if (eccStatus != 0)
                 {
                     LogSystem.WriteLogFile(portMappingIdx, "[ERR] [ECCFAIL][ReadInkDieExtPage()]");
-                    // ECC failure sets 20481, the code HLF_ScanInkDieExtPage checks for before it
+                    // ECC failure sets LOAD_ISP_HEADER_FAIL, the code HLF_ScanInkDieExtPage checks for before it
                     // tries the next boot-block copy.
-                    errCode = 20481;
+                    errCode = CommonSetting.ERRCode.LOAD_ISP_HEADER_FAIL;
                     return false;
                 }              
             }

@@ -207,7 +207,7 @@ namespace WelsaRix
         /// <summary>
         /// Erases each selected CE and then low-level formats it. Returns false on the first erase
         /// failure, when no CE passes, or when the disk or ink mode cannot be brought up. With an
-        /// empty sortingCE both loops do nothing and the flow fails with errCode 8192.
+        /// empty sortingCE both loops do nothing and the flow fails with errCode BAD_BLK_OVER_TH.
         /// </summary>
         private bool DoLowLvlFormatFlow(object sender)
         {
@@ -300,10 +300,10 @@ namespace WelsaRix
                 }
 
                 // The flow continues if at least one CE formatted. Only an all-failed result sets
-                // errCode 8192.
+                // errCode BAD_BLK_OVER_TH.
                 if (!isAnyCEPass)
                 {
-                    errCode = 8192;
+                    errCode = CommonSetting.ERRCode.BAD_BLK_OVER_TH;
                     return false;
                 }
             }
@@ -516,7 +516,7 @@ namespace WelsaRix
                     if (!GalnotoIO.FWSelfTestFlow_StartTest(5, startLba, testLbaCount, domainIdx))
                     {
                         LogSystem.WriteLogFile(portMappingIdx, "[ERR] [DEVICE_NOT_RESPONSE]");
-                        errCode = 12288;
+                        errCode = CommonSetting.ERRCode.DEVICE_NOT_RESPONSE;
                         isRunningError = true;
                         return false;
                     }
@@ -527,7 +527,7 @@ namespace WelsaRix
                         {
                             if (worker.CancellationPending)
                             {
-                                errCode = 32768;
+                                errCode = CommonSetting.ERRCode.USER_ABORT;
                                 CloseLED_ERRStatus();
                                 return false;
                             }
@@ -540,7 +540,7 @@ namespace WelsaRix
                             if (!GalnotoIO.FWSelfTestFlow_PollingStatus(ref testedSector, ref verifyFailSector, ref burnInTestStatus, ref replacedBlkCount))
                             {
                                 LogSystem.WriteLogFile(portMappingIdx, "[ERR] [FWSelfTestFlow_PollingStatus]");
-                                errCode = 12288;
+                                errCode = CommonSetting.ERRCode.DEVICE_NOT_RESPONSE;
                                 isRunningError = true;
                                 return false;
                             }
@@ -590,7 +590,7 @@ namespace WelsaRix
                                 if (!GalnotoIO.FWSelfTestFlow_StartTest(9, startLba, testLbaCount, domainIdx))
                                 {
                                     LogSystem.WriteLogFile(portMappingIdx, "[ERR] [DEVICE_NOT_RESPONSE] [FWSelfTestFlow_StartTest-Read]");
-                                    errCode = 12288;
+                                    errCode = CommonSetting.ERRCode.DEVICE_NOT_RESPONSE;
                                     return false;
                                 }
                                 // The timer restarts so the read speed measures only the verify
@@ -675,10 +675,10 @@ namespace WelsaRix
                                 }
 
                                 // Verify results are kept per domain. One failing domain sets
-                                // errCode 24576 but does not fail the flow on its own.
+                                // errCode BURNIN_TEST_VERIFY_FAIL but does not fail the flow on its own.
                                 if (verifyFailSector != 0)
                                 {
-                                    errCode = 24576;
+                                    errCode = CommonSetting.ERRCode.BURNIN_TEST_VERIFY_FAIL;
                                     testResult.fwBurnInTestIsPassVerifyData[domainIdx] = false;
                                     LogSystem.WriteLogFile(portMappingIdx, "[ERR] [Data Verify Fail! On Domain Idx: " + domainIdx + "]");
                                 }
@@ -691,7 +691,7 @@ namespace WelsaRix
                             else
                             {
                                 LogSystem.WriteLogFile(portMappingIdx, "[ERR] [BAD Status burnInTestStatus: " + burnInTestStatus + "]");
-                                errCode = 24576;
+                                errCode = CommonSetting.ERRCode.BURNIN_TEST_VERIFY_FAIL;
                                 testResult.fwBurnInTestIsPassVerifyData[0] = false;
                                 testResult.fwBurnInTestIsPassVerifyData[1] = false;
                                 return false;
@@ -717,7 +717,7 @@ namespace WelsaRix
             if (!GalnotoIO.FWSelfTestFlow_StopTest())
             {
                 LogSystem.WriteLogFile(portMappingIdx, "[ERR] [DEVICE_NOT_RESPONSE] [FWSelfTestFlow_StartTest-Read]");
-                errCode = 12288;
+                errCode = CommonSetting.ERRCode.DEVICE_NOT_RESPONSE;
                 isRunningError = true;
                 return false;
             }
@@ -826,7 +826,7 @@ namespace WelsaRix
             if (!GalnotoIO.FWSelfTestFlow_StartTest(5, startLba, testLbaCount, domainIdx))
             {
                 LogSystem.WriteLogFile(portMappingIdx, "[ERR] [DEVICE_NOT_RESPONSE]");
-                errCode = 12288;
+                errCode = CommonSetting.ERRCode.DEVICE_NOT_RESPONSE;
                 isRunningError = true;
                 return false;
             }
@@ -840,7 +840,7 @@ namespace WelsaRix
                 {
                     if (worker.CancellationPending)
                     {
-                        errCode = 32768;
+                        errCode = CommonSetting.ERRCode.USER_ABORT;
                         return false;
                     }
 
@@ -851,7 +851,7 @@ namespace WelsaRix
                     if (!GalnotoIO.FWSelfTestFlow_PollingStatus(ref testedSector, ref verifyFailSector, ref testStatus, ref replacedBlkCount))
                     {
                         LogSystem.WriteLogFile(portMappingIdx, "[ERR] [FWSelfTestFlow_PollingStatus]");
-                        errCode = 12288;
+                        errCode = CommonSetting.ERRCode.DEVICE_NOT_RESPONSE;
                         isRunningError = true;
                         return false;
                     }
@@ -872,7 +872,7 @@ namespace WelsaRix
                                 if (!GalnotoIO.FWSelfTestFlow_StopTest())
                                 {
                                     LogSystem.WriteLogFile(portMappingIdx, "[ERR] [DEVICE_NOT_RESPONSE] [FWSelfTestFlow_StartTest-Read]");
-                                    errCode = 12288;
+                                    errCode = CommonSetting.ERRCode.DEVICE_NOT_RESPONSE;
                                     isRunningError = true;
                                     return false;
                                 }
@@ -883,7 +883,7 @@ namespace WelsaRix
                                 if (!GalnotoIO.FWSelfTestFlow_StartTest(9, startLba, testedSector, domainIdx))
                                 {
                                     LogSystem.WriteLogFile(portMappingIdx, "[ERR] [DEVICE_NOT_RESPONSE] [FWSelfTestFlow_StartTest-Read]");
-                                    errCode = 12288;
+                                    errCode = CommonSetting.ERRCode.DEVICE_NOT_RESPONSE;
                                     isRunningError = true;
                                     return false;
                                 }
@@ -922,7 +922,7 @@ namespace WelsaRix
                                 if (!GalnotoIO.FWSelfTestFlow_StopTest())
                                 {
                                     LogSystem.WriteLogFile(portMappingIdx, "[ERR] [DEVICE_NOT_RESPONSE] [FWSelfTestFlow_StartTest-Read]");
-                                    errCode = 12288;
+                                    errCode = CommonSetting.ERRCode.DEVICE_NOT_RESPONSE;
                                     isRunningError = true;
                                     return false;
                                 }
@@ -932,7 +932,7 @@ namespace WelsaRix
                     }
                     else
                     {
-                        errCode = 12288;
+                        errCode = CommonSetting.ERRCode.DEVICE_NOT_RESPONSE;
                         isRunningError = true;
                         return false;
                     }
@@ -951,14 +951,14 @@ namespace WelsaRix
             Thread.Sleep(1000);
 
             // StopTest is skipped when a device error was already recorded. Within this method,
-            // every path that sets 12288 has already returned, so this check depends on errCode as
+            // every path that sets DEVICE_NOT_RESPONSE has already returned, so this check depends on errCode as
             // it stood on entry.
-            if (errCode != 12288)
+            if (errCode != CommonSetting.ERRCode.DEVICE_NOT_RESPONSE)
             {
                 if (!GalnotoIO.FWSelfTestFlow_StopTest())
                 {
                     LogSystem.WriteLogFile(portMappingIdx, "[ERR] [DEVICE_NOT_RESPONSE] [FWSelfTestFlow_StartTest-Read]");
-                    errCode = 12288;
+                    errCode = CommonSetting.ERRCode.DEVICE_NOT_RESPONSE;
                     isRunningError = true;
                     return false;
                 }

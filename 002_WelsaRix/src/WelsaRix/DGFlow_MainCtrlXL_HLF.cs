@@ -384,7 +384,7 @@ namespace WelsaRix
                 try
                 {
                     // An index past the table or past numTotalBlk throws, and the catch reports it
-                    // as error 20482.
+                    // as error LOAD_ISP_CODE_FAIL.
                     for (uint badEntryIdx = 0; badEntryIdx < totalBadMarkOfst; badEntryIdx++)
                     {
                         MPParameters[domainIdx].ftlTable.badBlkTable.Add(fwBBTInfo[domainIdx].bbtInFW[ofst] * 256 + fwBBTInfo[domainIdx].bbtInFW[ofst + 1]);
@@ -393,7 +393,7 @@ namespace WelsaRix
                 }
                 catch
                 {
-                    errCode = 20482;
+                    errCode = CommonSetting.ERRCode.LOAD_ISP_CODE_FAIL;
                     LogDGFlow.WriteLogFile(portMappingIdx, "[ERR ] [LOAD_ISP_CODE_FAIL()]");
                     return false;
                 }
@@ -491,30 +491,30 @@ namespace WelsaRix
             if (!GalnotoIO.SetRWConfig(3))
             {
                 LogDGFlow.WriteLogFile(portMappingIdx, "[ERR] [DEVICE_NOT_RESPONSE] [SetRWConfig)]");
-                errCode = 12288;
+                errCode = CommonSetting.ERRCode.DEVICE_NOT_RESPONSE;
                 return false;
             }
 
             if (!GalnotoIO.ReadPageData(blkIdx, pageIdx, ref readData))
             {
                 LogDGFlow.WriteLogFile(portMappingIdx, "[ERR] [DEVICE_NOT_RESPONSE] [ReadPageData)]");
-                errCode = 12288;
+                errCode = CommonSetting.ERRCode.DEVICE_NOT_RESPONSE;
                 return false;
             }
 
             byte status;
 
-            // A failed status query is reported as no device response (12288). A nonzero status is
-            // reported as error 16386, which callers may skip as one bad copy.
+            // A failed status query is reported as no device response (DEVICE_NOT_RESPONSE). A nonzero status is
+            // reported as error READ_ECC_FAIL, which callers may skip as one bad copy.
             if (!GalnotoIO.CommonFlow_ReadNFStatus(out status))
             {
                 LogDGFlow.WriteLogFile(portMappingIdx, "VerifyBBT ECC Fail! Block Index: " + blkIdx + " Page Index: " + pageIdx);
-                errCode = 12288;
+                errCode = CommonSetting.ERRCode.DEVICE_NOT_RESPONSE;
                 return false;
             }
             else if (status != 0)
             {
-                errCode = 16386;
+                errCode = CommonSetting.ERRCode.READ_ECC_FAIL;
                 return false;
             }
 
@@ -591,7 +591,7 @@ namespace WelsaRix
             }
             catch
             {
-                errCode = 20482;
+                errCode = CommonSetting.ERRCode.LOAD_ISP_CODE_FAIL;
                 return false;
             }
             MPParameters[domainIdx].ftlTable.badBlkTable.Sort();
@@ -620,7 +620,7 @@ namespace WelsaRix
             if (!GalnotoIO.Engineering_ScanISPHeaderRA(ref data))
             {
                 LogDGFlow.WriteLogFile(portMappingIdx, "[ERR] [DEVICE_NOT_RESPONSE] [Engineering_ScanISPHeaderRA()]");
-                errCode = 12288;
+                errCode = CommonSetting.ERRCode.DEVICE_NOT_RESPONSE;
                 return false;
             }
             else
@@ -639,7 +639,7 @@ namespace WelsaRix
                 else
                 {
                     LogDGFlow.WriteLogFile(portMappingIdx, "[ERR] [ ] [HLF_GetISPHeaderRA]");
-                    errCode = 20481;
+                    errCode = CommonSetting.ERRCode.LOAD_ISP_HEADER_FAIL;
 
                     return false;
                 }
@@ -683,7 +683,7 @@ namespace WelsaRix
                     {
                         // Only a missing device response stops the scan. Other read errors just
                         // move on to the next header copy.
-                        if (errCode == 12288)
+                        if (errCode == CommonSetting.ERRCode.DEVICE_NOT_RESPONSE)
                         {
                             return false;
                         }
@@ -693,9 +693,9 @@ namespace WelsaRix
                     {
                         if (!GetBookBlkSetting(domainIdx, raRepeatOfst, bootBlkSettingTable[ispHeaderBootBlkSettingOfstWithInFlg + 29]))
                         {
-                            // A 16386 result means this copy failed and is skipped. Any other
+                            // A READ_ECC_FAIL result means this copy failed and is skipped. Any other
                             // error ends the load.
-                            if (errCode == 16386)
+                            if (errCode == CommonSetting.ERRCode.READ_ECC_FAIL)
                             {
                                 errCode = 0;
                             }
@@ -712,10 +712,10 @@ namespace WelsaRix
                 }
             }
             // No valid copy from the ISP headers means there are no settings to go on, so the load
-            // fails with 20481.
+            // fails with LOAD_ISP_HEADER_FAIL.
             if (readRetryIdx == 0)
             {
-                errCode = 20481;
+                errCode = CommonSetting.ERRCode.LOAD_ISP_HEADER_FAIL;
                 return false;
             }
             else
@@ -732,7 +732,7 @@ namespace WelsaRix
                         if (!GetBookBlkSetting(domainIdx, blkIdxToRead, pageIdxToRead))
                         {
 
-                            if (errCode == 16386)
+                            if (errCode == CommonSetting.ERRCode.READ_ECC_FAIL)
                             {
                                 errCode = 0;
                             }
@@ -750,7 +750,7 @@ namespace WelsaRix
 
                 if (readRetryIdx == 0)
                 {
-                    errCode = 20481;
+                    errCode = CommonSetting.ERRCode.LOAD_ISP_HEADER_FAIL;
                     opResult = false;
                 }
                 else
@@ -803,7 +803,7 @@ namespace WelsaRix
             if (!GalnotoIO.ROMFunction_GetDeviceVendorInfo(venderInfo))
             {
                 LogDGFlow.WriteLogFile(portMappingIdx, "[ERR] [DEVICE_NOT_RESPONSE] [ROMFunction_GetDeviceVendorInfo!!!]");
-                errCode = 12288;
+                errCode = CommonSetting.ERRCode.DEVICE_NOT_RESPONSE;
                 opResult = false;
             }
 
@@ -832,14 +832,14 @@ namespace WelsaRix
             if (!SendInkDieMPISP())
             {
                 LogDGFlow.WriteLogFile(portMappingIdx, "[ERR] [SendInkDieMPISP()]");
-                errCode = 12288;
+                errCode = CommonSetting.ERRCode.DEVICE_NOT_RESPONSE;
                 return false;
             };
 
             if (!SendNFCfg2MPISP(0))
             {
                 LogDGFlow.WriteLogFile(portMappingIdx, "[ERR] [SendNFCfg2MPISP()]");
-                errCode = 12288;
+                errCode = CommonSetting.ERRCode.DEVICE_NOT_RESPONSE;
                 return false;
             };
 
@@ -909,7 +909,7 @@ namespace WelsaRix
                 if (UISetting.SortingSetting.COMMON.isEnableManuInfoBlk)
                     if (!MFTFlow_ReadMainFlow())
                     {
-                        if (errCode == 12288)
+                        if (errCode == CommonSetting.ERRCode.DEVICE_NOT_RESPONSE)
                         {
                             return false;
                         }
@@ -1005,7 +1005,7 @@ namespace WelsaRix
                     }
                     else
                     {
-                        if (errCode == 12288)
+                        if (errCode == CommonSetting.ERRCode.DEVICE_NOT_RESPONSE)
                         {
                             return false;
                         }
@@ -1054,7 +1054,7 @@ namespace WelsaRix
                     }
                     else
                     {
-                        if (errCode == 12288)
+                        if (errCode == CommonSetting.ERRCode.DEVICE_NOT_RESPONSE)
                         {
                             return false;
                         }

@@ -143,7 +143,7 @@ namespace WelsaRix
                 if (!MPParameters[logicalCEIdx].Build_BuildBadBlkTable(MPParameters[logicalCEIdx].ftlNFBlkPageCfg.blkStatusRemapping))
                 {
                     LogSystem.WriteLogFile(portMappingIdx, "[ERR] [BAD_BLK_OVER_TH] [Build_BuildBadBlkTable]");
-                    errCode = 4096;
+                    errCode = CommonSetting.ERRCode.HARDWARE_ERR;
                     RestoreSLCBlkStatus(slcBlkStatusBeforeBuild);
                     return (false);
                 }
@@ -1137,7 +1137,7 @@ namespace WelsaRix
                         }
                         catch
                         {
-                            errCode = 4096;
+                            errCode = CommonSetting.ERRCode.HARDWARE_ERR;
                             LogSystem.WriteLogFile(portMappingIdx, "GetNFPEStatus() A ERR!");
                             return false;
                         }
@@ -1296,7 +1296,7 @@ namespace WelsaRix
                     }
                     catch
                     {
-                        errCode = 4096;
+                        errCode = CommonSetting.ERRCode.HARDWARE_ERR;
                         LogSystem.WriteLogFile(portMappingIdx, "[ERR] [FATAL] [SetSRBlkPageState() A ERR!]");
                         return (false);
                     }

@@ -592,7 +592,7 @@ namespace WelsaRix
             if (GalnotoIO.ROMFunction_GetDeviceVendorInfo(deviceInfo) == false)
             {
                 Addon.LogSystem.WriteLogFile(portMappingIdx, "[ERR] [DEVICE_NOT_RESPONSE] [ROMFunction_GetDeviceVendorInfo!!!]");
-                errCode = 12288;
+                errCode = CommonSetting.ERRCode.DEVICE_NOT_RESPONSE;
                 retVal = false;
             }
 
@@ -622,13 +622,13 @@ namespace WelsaRix
             if (SendInkDieMPISP() == false)
             {
                 Addon.LogSystem.WriteLogFile(portMappingIdx, "[ERR] [DEVICE_NOT_RESPONSE] [SendInkDieMPISP()]");
-                errCode = 12288;
+                errCode = CommonSetting.ERRCode.DEVICE_NOT_RESPONSE;
                 return false;
             }
             if (SendNFCfg2MPISP(0) == false)
             {
                 Addon.LogSystem.WriteLogFile(portMappingIdx, "[ERR] [SendNFCfg2MPISP()]");
-                errCode = 12288;
+                errCode = CommonSetting.ERRCode.DEVICE_NOT_RESPONSE;
                 return false;
             }
 
@@ -677,13 +677,13 @@ namespace WelsaRix
             if (SendInkDieMPISP() == false)
             {
                 Addon.LogSystem.WriteLogFile(portMappingIdx, "[ERR] [SendInkDieMPISP()]");
-                errCode = 12288;
+                errCode = CommonSetting.ERRCode.DEVICE_NOT_RESPONSE;
                 return false;
             }
             if (SendNFCfg2MPISP(0) == false)
             {
                 Addon.LogSystem.WriteLogFile(portMappingIdx, "[ERR] [SendNFCfg2MPISP()]");
-                errCode = 12288;
+                errCode = CommonSetting.ERRCode.DEVICE_NOT_RESPONSE;
                 return false;
             }
 
@@ -731,7 +731,7 @@ namespace WelsaRix
             if (GalnotoIO.ROMFunction_GetDeviceVendorInfo(deviceInfo) == false)
             {
                 Addon.LogSystem.WriteLogFile(portMappingIdx, "[ERR] [DEVICE_NOT_RESPONSE] [ROMFunction_GetDeviceVendorInfo!!!]");
-                errCode = 12288;
+                errCode = CommonSetting.ERRCode.DEVICE_NOT_RESPONSE;
                 retVal = false;
             }
 
@@ -758,13 +758,13 @@ namespace WelsaRix
             if (SendInkDieMPISP() == false)
             {
                 Addon.LogSystem.WriteLogFile(portMappingIdx, "[ERR] [SendInkDieMPISP()]");
-                errCode = 12288;
+                errCode = CommonSetting.ERRCode.DEVICE_NOT_RESPONSE;
                 return false;
             }
             if (SendNFCfg2MPISP(0) == false)
             {
                 Addon.LogSystem.WriteLogFile(portMappingIdx, "[ERR] [SendNFCfg2MPISP()]");
-                errCode = 12288;
+                errCode = CommonSetting.ERRCode.DEVICE_NOT_RESPONSE;
                 return false;
             }
 
@@ -849,10 +849,10 @@ namespace WelsaRix
             if (!dir.Exists)
             {
                 retVal = false;
-                errCode = 24577;
+                errCode = CommonSetting.ERRCode.PRELOAD_SOURCE_FAIL;
             }
 
-            // A missing source directory sets errCode 24577 and returns false, and nothing is
+            // A missing source directory sets errCode PRELOAD_SOURCE_FAIL and returns false, and nothing is
             // created.
             if (retVal == true)
             {
@@ -873,7 +873,7 @@ namespace WelsaRix
                         // A failed directory creation sets retVal to false but does not stop the
                         // file loop. Each file copy then fails on its own.
                         retVal = false;
-                        errCode = 24579;
+                        errCode = CommonSetting.ERRCode.PRELOAD_CREATE_FILE_FAIL;
                     }
                 }
 
@@ -888,13 +888,13 @@ namespace WelsaRix
                     try
                     {
                         // Existing destination files are never overwritten: CopyTo with overwrite
-                        // set to false fails, which ends the copy with errCode 24579.
+                        // set to false fails, which ends the copy with errCode PRELOAD_CREATE_FILE_FAIL.
                         file.CopyTo(temppath, false);
                     }
                     catch (Exception e)
                     {
                         retVal = false;
-                        errCode = 24579;
+                        errCode = CommonSetting.ERRCode.PRELOAD_CREATE_FILE_FAIL;
                         break;
                     }
                 }
@@ -936,7 +936,7 @@ namespace WelsaRix
             if (!dir.Exists)
             {
                 retVal = false;
-                errCode = 24577;
+                errCode = CommonSetting.ERRCode.PRELOAD_SOURCE_FAIL;
             }
 
             if (retVal == true)
@@ -953,12 +953,12 @@ namespace WelsaRix
                     copyFileName = file.Name;
                     FileStream CheckFile = null;
 
-                    // A destination file that is missing sets errCode 24578 but does not break the
+                    // A destination file that is missing sets errCode PRELOAD_COMPARE_FAIL but does not break the
                     // loop. The remaining files are still compared.
                     if (!File.Exists(temppath))
                     {
                         retVal = false;
-                        errCode = 24578;
+                        errCode = CommonSetting.ERRCode.PRELOAD_COMPARE_FAIL;
                     }
                     else
                     {
@@ -981,7 +981,7 @@ namespace WelsaRix
                         if (CheckFile == null)
                         {
                             retVal = false;
-                            errCode = 24578;
+                            errCode = CommonSetting.ERRCode.PRELOAD_COMPARE_FAIL;
                             break;
                         }
 
@@ -990,7 +990,7 @@ namespace WelsaRix
                         if (CheckFile.Length != CheckFile2.Length)
                         {
                             retVal = false;
-                            errCode = 24578;
+                            errCode = CommonSetting.ERRCode.PRELOAD_COMPARE_FAIL;
                         }
 
                         // The loop runs Length / 2048 + 1 times. For example, a 5000-byte file
@@ -1008,14 +1008,14 @@ namespace WelsaRix
                             catch (Exception e)
                             {
                                 retVal = false;
-                                errCode = 24578;
+                                errCode = CommonSetting.ERRCode.PRELOAD_COMPARE_FAIL;
                                 break;
                             }
 
                             if (Enumerable.SequenceEqual(arrayRev, arraySend) == false)
                             {
                                 retVal = false;
-                                errCode = 24578;
+                                errCode = CommonSetting.ERRCode.PRELOAD_COMPARE_FAIL;
                                 break;
                             }
                         }
@@ -1037,12 +1037,12 @@ namespace WelsaRix
                         foreach (DirectoryInfo subdir in dirs)
                         {
                             string temppath = Path.Combine(destDirName, subdir.Name);
-                            // A failure in any subdirectory is reported as 24578, the
+                            // A failure in any subdirectory is reported as PRELOAD_COMPARE_FAIL, the
                             // compare-mismatch code.
                             retVal &= DirectoryCompare(bw, subdir.FullName, temppath, copySubDirs);
                             if (retVal == false)
                             {
-                                errCode = 24578;
+                                errCode = CommonSetting.ERRCode.PRELOAD_COMPARE_FAIL;
                                 break;
                             }
                         }
