@@ -132,8 +132,14 @@ namespace MelteRio
                 //fot 使用者模式，只開啟顯示測試過程的低階測試
                 //(卡量產使用者的邏輯的測試關閉)
                 comboBox_OptiOption.SelectedIndex = 0;
-                if (comboBox_OptiOption.Items.Count > 2) comboBox_OptiOption.Items.RemoveAt(2);
-                if (comboBox_OptiOption.Items.Count > 1) comboBox_OptiOption.Items.RemoveAt(1);
+                if (comboBox_OptiOption.Items.Count > 2)
+                {
+                    comboBox_OptiOption.Items.RemoveAt(2);
+                }
+                if (comboBox_OptiOption.Items.Count > 1)
+                {
+                    comboBox_OptiOption.Items.RemoveAt(1);
+                }
             }
 
             //Label不該是空的
