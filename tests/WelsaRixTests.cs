@@ -269,6 +269,31 @@ namespace Tests
             Assert.Equal(new[] { false, false, false }, sel.GetPageSatus());
         }
 
+        // SetISPHeaderAddr: a page with too many bit errors is kept out with its neighbours, at the
+        // widest margin (2) that still leaves enough boot pages.
+        [Fact]
+        public void SetISPHeaderAddr_BadPage_KeepsOnlyItsNeighboursOut()
+        {
+            Setup(ROM);
+            Type type = typeof(MPParameter).Assembly.GetType("ISPheader.SetISPHeaderAddr");   // internal, as MPParameter uses it
+            object isp = Activator.CreateInstance(type, LoadNF(), 1, 12, 8, 1, 2, 1);
+            Func<string, object[], object> call = (name, args) => type.GetMethod(name).Invoke(isp, args);
+            call("GetSLCPhyPageIdx", new object[] { Enumerable.Range(0, 86).Select(i => (byte)i).ToArray() });
+            call("GetLogicPageStatus", new object[] { new bool[86] });
+            int blocks = ((List<int>)call("GetISPHeaderBlockList", null)).Count;
+            call("CreateBitErrTable", new object[] { blocks });
+            byte[] bitErr = new byte[86];
+            bitErr[20] = 100;
+            for (int b = 0; b < blocks; b++) call("GetBitErrInfo", new object[] { b, bitErr });
+            call("GetBadBlockList", new object[] { new List<int>() });
+            Assert.Equal((byte)0, call("FindBestBootingPoint", null));
+            int[] pages = new[] { "badBlkTableRealPage", "CommmonCodePage", "CodeBankPage", "InkExtensionPage", "BootBlkPageTable" }
+                .SelectMany(f => ((int[][])type.GetField(f).GetValue(isp))[0]).ToArray();
+            Assert.Equal(24, pages.Length);
+            Assert.Empty(pages.Intersect(new[] { 18, 19, 20, 21, 22 }));
+            Assert.Contains(23, pages);
+        }
+
         // The manufacture table is packed at the ColumnAddrOfTable offsets, big-endian.
         [Fact]
         public void ManufactureTable_PacksFieldsAtTheirColumns()

@@ -1241,9 +1241,12 @@ namespace ISPheader
                         }
                     }
 
+                    // The margin is taken around the pages found bad above, not around pages it
+                    // clears itself.
+                    bool[] BadPageCheck = (bool[])PageStatusRecord.Clone();
                     for (int kk = 0; kk < TotalPageNumbers; kk++)
                     {
-                        if (PageStatusRecord[kk] == false)
+                        if (BadPageCheck[kk] == false)
                         {
                             for (int kkk = kk - i; kkk < kk + i + 1; kkk++)
                             {
