@@ -37,8 +37,9 @@ namespace Tests
             return dir;
         }
 
-        // Runs the test body on an STA thread with Form1 created and shown as Program does (Load runs).
-        static void WithForm(Action<Form1> body)
+        // Runs the test body on an STA thread with Form1 created and shown as Program does (Load runs),
+        // started in the program's folder unless another is given.
+        static void WithForm(Action<Form1> body, string folder = null)
         {
             Exception error = null;
             Thread t = new Thread(() =>
@@ -48,7 +49,7 @@ namespace Tests
                 Form1 form = null;
                 try
                 {
-                    Directory.SetCurrentDirectory(Application.StartupPath);
+                    Directory.SetCurrentDirectory(folder ?? Application.StartupPath);
                     form = new Form1();
                     form.Show();
                     Application.DoEvents();
@@ -95,22 +96,27 @@ namespace Tests
             return Get<ComboBox>(form, "comboBox_DiskDrive").Items.Cast<object>().Select(o => o.ToString()).ToArray();
         }
 
-        [Fact]
-        public void Start_UnpacksDataAndListsQSDrives()
+        // Started from the program's folder, or from another one (a shortcut's): the data goes to the
+        // working folder and the flash list is read back from there.
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void Start_UnpacksDataAndListsQSDrives(bool fromOtherFolder)
         {
             string dir = Devices(QS1105, "IC=4\nState=3\nInfo0=09 0C\n");   // the second is no QS drive
+            string workFolder = fromOtherFolder ? dir : Application.StartupPath;
             WithForm(form =>
             {
-                Assert.True(File.Exists(Path.Combine(Application.StartupPath, "DLL", "SCSI.dll")));
-                Assert.True(File.Exists(Path.Combine(Application.StartupPath, "DLL", "driver", "x64", "diskfilter.sys")));
+                Assert.True(File.Exists(Path.Combine(workFolder, "DLL", "SCSI.dll")));
+                Assert.True(File.Exists(Path.Combine(workFolder, "DLL", "driver", "x64", "diskfilter.sys")));
                 NandFlashCfgManager db = Get<NandFlashCfgManager>(form, "NFCfgDB");
                 Assert.NotEmpty(db.gNfCfgDB);
-                Assert.Equal(Directory.GetFiles(Path.Combine(Application.StartupPath, "nf")).Length, db.gNfCfgDB.Count);
+                Assert.Equal(Directory.GetFiles(Path.Combine(workFolder, "nf")).Length, db.gNfCfgDB.Count);
                 Assert.All(db.gNfCfgDB, c => Assert.True(c.vendor != "Unknown" && c.ceCount == 1 && c.id[0] == 6));
                 string folder = Path.Combine(dir, "drives", "Drive1") + Path.DirectorySeparatorChar;
                 Assert.Equal(new[] { folder + "     (Pendrive Device)" }, Items(form));
                 Assert.True(Get<Button>(form, "button_StartRecovery").Enabled);
-            });
+            }, workFolder);
         }
 
         [Fact]

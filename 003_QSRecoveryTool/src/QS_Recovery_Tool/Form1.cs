@@ -105,12 +105,10 @@ namespace QS_Recovery_Tool
             createFolder(@".\DLL\driver\x86");
             System.IO.File.WriteAllBytes(@".\DLL\driver\x64\diskfilter.sys", global::QS_Recovery_Tool.Properties.Resources.diskfilter_x64);
             System.IO.File.WriteAllBytes(@".\DLL\driver\x86\diskfilter.sys", global::QS_Recovery_Tool.Properties.Resources.diskfilter_x86);
-            // CreateNFDB must run before BulidDataBase, which reads the files it writes.
-            // CreateNFDB writes to .\nf under the current directory, while BulidDataBase reads
-            // StartupPath\nf. They are the same folder only when those two directories match.
+            // CreateNFDB must run before BulidDataBase, which reads the files it writes to .\nf.
             CreateNFDB();
             NFCfgDB = new NandFlashDB.NandFlashCfgManager();
-            NFCfgDB.BulidDataBase(Application.StartupPath + "\\nf");
+            NFCfgDB.BulidDataBase(".\\nf");
             // Fills ufdDevInfo and the combo box so a drive can be picked before Start Recovery.
             ScanDev();
 
