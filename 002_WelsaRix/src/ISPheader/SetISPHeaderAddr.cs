@@ -741,6 +741,7 @@ namespace ISPheader
                     }
 
                     FinalCheckSeqTransferIdx.Remove(MaxKey);
+                    if (MakeSure[0] == true && MakeSure[1] == true) break;
                     if (FinalCheckSeqTransferIdx.Count == 0)
                     {
                         MakeSure[0] = false;
@@ -748,7 +749,6 @@ namespace ISPheader
                         ckBit = false;
                         break;
                     }
-                    if (MakeSure[0] == true && MakeSure[1] == true) break;
 
                 } while (true);
 
