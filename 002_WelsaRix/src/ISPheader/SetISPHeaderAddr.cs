@@ -510,7 +510,7 @@ namespace ISPheader
                 RecordIdx++;
                 HighPriorityPageNumber++;
             }
-            if (PageStatus[PageStatus.Length - 1] == true)
+            if (PageStatus[1] == true)
             {
                 MostSecurityPageIdx[RecordIdx] = 1;
                 RecordIdx++;
